@@ -1,0 +1,104 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Fire skill: burn on attacks above the top vitality threshold, burn shots at spawning enemies,
+/// and element vitality gain on activation.
+/// </summary>
+public class RageFire : skill
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        float[] Dresult = { 1.0f, 1.5f, 2f, 2.5f };
+        damageBonus = Dresult;
+        base.Start();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+
+    public override List<power> getPowerInAttack()
+    {
+        List<power> adding = new List<power>();
+
+        // Burn is added only above the highest threshold and is a third of the spawn-burn value.
+        if (Owner.getSkillBoost() > Elemental.vitalityBuffThresholds[2])
+        {
+            power tempAtk = ScriptableObject.CreateInstance<burn>();
+            tempAtk.stacks = (int)(damageBonus[level - 1] * Owner.attack / 3.0f);
+            tempAtk.source = Owner;
+
+            adding.Add(tempAtk);
+        }
+
+        return adding;
+    }
+
+    public override attackmodifier editModifier(attackmodifier modifier)
+    {
+        // Set before base.editModifier so the base pass adds the burn powers to a modifier that
+        // already carries this value.
+        modifier.explodeOnBurntTarget = 1.5f;
+        modifier = base.editModifier(modifier);
+
+        return modifier;
+    }
+
+    public override bulletEffect getBulletEffect()
+    {
+        return new bulletEffect(Color.red, 8f);
+    }
+
+    public override void activate()
+    {
+        float v = 20f;
+
+        abstractKind tempkind = (abstractKind)playermanager.kindsList["Elemental"];
+
+        if (tempkind != null)
+        {
+            // Vitality gain scales with the Elemental kind's table at its current level: 20 times
+            // that entry.
+            v *= tempkind.xAmount[tempkind.kindLevel];
+        }
+
+        playermanager.setElementVitality(v + playermanager.elementVitality);
+    }
+
+    public override void onEnemySpawn(Enemy e)
+    {
+        base.onEnemySpawn(e);
+
+        // A skill whose owner is not valid does not react to spawns.
+        if (!Owner.getValidity())
+        {
+            return;
+        }
+
+        power tempAtk = ScriptableObject.CreateInstance<burn>();
+        tempAtk.stacks = (int)(damageBonus[level - 1] * Owner.attack);
+
+        // Each threshold passed adds its own bonus: above both, attack 10 at level 1 gives 10 + 2
+        // + 3 = 15 stacks.
+        float bonus = Owner.getSkillBoost();
+        if (bonus > Elemental.vitalityBuffThresholds[0])
+        {
+            tempAtk.stacks += (int)(0.2f * Owner.attack);
+        }
+
+        if (bonus > Elemental.vitalityBuffThresholds[1])
+        {
+            tempAtk.stacks += (int)(0.3f * Owner.attack);
+        }
+
+        tempAtk.source = Owner;
+
+        attackmodifier modi = Owner.getAttackModifier();
+        modi.powerApplied.Add(tempAtk);
+        Owner.attackAction(1, modi, e.gameObject, false, true, false, new bulletEffect(Color.red, 10f, null, bulletMoveType.projectile), 0);
+    }
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+
+public class Shell : skill
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        float[] Xresult = { 50, 60, 70, 80 };
+        xAmount = Xresult;
+
+        base.Start();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+
+    /// <summary>
+    /// Below half health, damage taken is cut to xAmount percent of itself; at level 1 100 damage
+    /// becomes 50.
+    /// </summary>
+    public override float calculateDamageTaken(float damage)
+    {
+        if (Owner.currentHealth < Owner.health / 2)//两种情况
+        {
+            return damage * xAmount[level - 1] / 100;
+        }
+        else
+            return damage;
+    }
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class Smash : skill
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        float[] Dresult = { 4.0f, 5.0f, 6.0f, 7.0f };
+        damageBonus = Dresult;
+        float[] Xresult = { 3, 4, 5, 6 };
+        xAmount = Xresult;
+        specialBulletSpeed = 30;
+
+        base.Start();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+
+    public override void activate()
+    {
+        power tempAtk = ScriptableObject.CreateInstance<stun>();
+        // Stun length comes from the level table, the hit from attack times damageBonus.
+        tempAtk.stacks = (int)xAmount[level - 1];
+        tempAtk.source = Owner;
+
+        attackmodifier m = Owner.getAttackModifier();
+        m.powerApplied.Add(tempAtk);
+        Owner.attackAction(Owner.attack * damageBonus[level - 1], m, null, true, false, false, new bulletEffect(Color.red, 30f));
+    }
+}

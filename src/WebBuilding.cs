@@ -1,0 +1,59 @@
+using UnityEngine;
+
+public class WebBuilding : skill
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        float[] Dresult = { 3.0f, 4.0f, 5.0f, 6.0f };
+        damageBonus = Dresult;
+        float[] Xresult = { 3, 6, 9, 12 };
+        xAmount = Xresult;
+        float[] Yresult = { 25, 30, 35, 40 };
+        yAmount = Yresult;
+
+        base.Start();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+    public override void onEnemySpawn(Enemy e)
+    {
+        base.onEnemySpawn(e);
+
+        if (!Owner.getValidity())
+        {
+            return;
+        }
+
+        // Bosses are always hit; other enemies only with a chance of yAmount percent, 25% at level
+        // 1.
+        if (e.isBoss || Random.Range(0f, 1f) < yAmount[level - 1] / 100)
+        {
+
+
+            // The three powers share one stack count from xAmount.
+            power tempAtk = ScriptableObject.CreateInstance<stun>();
+            tempAtk.stacks = (int)xAmount[level - 1];
+            tempAtk.source = Owner;
+
+            attackmodifier m = Owner.getAttackModifier();
+            m.powerApplied.Add(tempAtk);
+
+            power tempAtk2 = ScriptableObject.CreateInstance<vulnerable>();
+            tempAtk2.stacks = (int)xAmount[level - 1];
+            tempAtk2.source = Owner;
+            m.powerApplied.Add(tempAtk2);
+
+            power tempAtk3 = ScriptableObject.CreateInstance<weak>();
+            tempAtk3.stacks = (int)xAmount[level - 1];
+            tempAtk3.source = Owner;
+            m.powerApplied.Add(tempAtk3);
+
+            Owner.attackAction(Owner.attack * damageBonus[level - 1], m, e.gameObject, false, true, false, new bulletEffect(Color.white, 5f));
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using TMPro;
+using Unity.VisualScripting.FullSerializer;
+using UnityEngine;
+using UnityEngine.UI;
+using static heroesAtlas;
+
+/// <summary>
+/// Holds no behaviour of its own.
+/// </summary>
+public class battleUIManager : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}
