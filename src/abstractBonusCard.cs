@@ -40,8 +40,8 @@ public class abstractBonusCard : cardManager
     /// </summary>
     public override void resetItemInfo(){
         if (type == cardType.bonusCard){
-            cardName.text = runicsAtlas.cardsTextAtlas[bonus.id].name;
-            descriptionText.text = runicsAtlas.cardsTextAtlas[bonus.id].simple_description;
+            cardName.text = ((description)runicsAtlas.cardsTextAtlas[bonus.id]).name;
+            descriptionText.text = ((description)runicsAtlas.cardsTextAtlas[bonus.id]).simple_description;
             cardImage.sprite = Resources.Load("cardImages/" + bonus.id, typeof(Sprite)) as Sprite;
         }
     }

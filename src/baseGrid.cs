@@ -1,4 +1,3 @@
-using rpg.language;
 using System.Collections;
 using System.Collections.Generic;
 using TMPro;

@@ -1,14 +1,10 @@
-using LevelUI;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using System.Runtime.Versioning;
-using static mapSave;
 using System.Xml.XPath;
 using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
-using UnityEngine.TextCore;
 using TMPro;
 
 /// <summary>

@@ -1,8 +1,6 @@
 using TMPro;
-using Unity.VisualScripting.FullSerializer;
 using UnityEngine;
 using UnityEngine.UI;
-using static heroesAtlas;
 
 /// <summary>
 /// Holds no behaviour of its own.

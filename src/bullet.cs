@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using static LevelUI.ObjectPicker;
-using static UnityEngine.GraphicsBuffer;
 
 
 // this is to define the behaviour of a shooted bullet

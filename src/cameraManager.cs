@@ -1,6 +1,5 @@
 using System.IO.Compression;
 using TMPro;
-using Unity.VisualScripting.FullSerializer;
 using UnityEngine;
 
 /// <summary>

@@ -68,8 +68,8 @@ IPointerExitHandler, IPointerClickHandler
     /// </summary>
     public override void resetItemInfo(){
         if (type == cardType.runicCard){
-            cardName.text = atlas.runicTextAtlas[runicItemInfo.runicID].name;
-            descriptionText.text = atlas.runicTextAtlas[runicItemInfo.runicID].simple_description;
+            cardName.text = ((description)atlas.runicTextAtlas[runicItemInfo.runicID]).name;
+            descriptionText.text = ((description)atlas.runicTextAtlas[runicItemInfo.runicID]).simple_description;
             cardImage.sprite = Resources.Load("runicResources/"+runicItemInfo.runicID, typeof(Sprite)) as Sprite;
         }
     }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using UnityEngine.Assertions;
 /// <summary>
 /// Builds hand cards under cardHolder and counts how many it has made since the last clear.
 /// </summary>

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using TMPro;
 using UnityEngine;
-using static bonusAtlas;
 
 /// <summary>
 /// Lays out two five-column grids of owned and missing cards, with rows 110 high, in a scroll area.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Assertions;
 /// <summary>
 /// Collection of carddata using the generic group behaviour.
 /// </summary>

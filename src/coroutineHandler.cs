@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using DG.Tweening;
 
 // This allows a coroutine to be ran from a monobehavior class. 
 public class coroutineHandler : MonoBehaviour

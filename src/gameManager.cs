@@ -7,7 +7,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using TMPro;
 using System.Linq;
-using Excel;
 
 
 public class gameManager : MonoBehaviour

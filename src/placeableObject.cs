@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using DG.Tweening;
-using UnityEngine.SceneManagement;
 using TMPro;
 
 public class placeableObject : MonoBehaviour

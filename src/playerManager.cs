@@ -1285,7 +1285,7 @@ public class playerManager : MonoBehaviour
             cardBonuses = cardsBonuses
         });
 
-        using (StreamWriter writer = new StreamWriter(Application.streamingAssetsPath + @"\playerData.json"))
+        using (StreamWriter writer = new StreamWriter(Application.streamingAssetsPath + "/playerData.json"))
         {
             writer.WriteLine(json);
             writer.Close();
@@ -1358,7 +1358,7 @@ public class playerManager : MonoBehaviour
     public string ReadData()
     {
         string jsonData;
-        using (StreamReader r = File.OpenText(Application.streamingAssetsPath + @"\playerData.json"))
+        using (StreamReader r = File.OpenText(Application.streamingAssetsPath + "/playerData.json"))
         {
             jsonData = r.ReadToEnd();
             r.Close();

@@ -1,4 +1,3 @@
-using DG.Tweening;
 using UnityEngine;
 using TMPro;
 using UnityEngine.UI;
@@ -39,7 +38,7 @@ public class runeDisplayManager : displayManager
         
         runeSprite.sprite = r.runedata.getRuneSprite();
         runeSprite.color = r.runedata.getRuneColor();
-        title.text = runicAtlas.spoilsTextAtlas[r.runedata.runeSpoilID].name;
+        title.text = ((description)runicAtlas.spoilsTextAtlas[r.runedata.runeSpoilID]).name;
         statsDisplay.text = r.runedata.parseRuneDescription();
         
         // Only a placed rune can be put back; the data-only overload disables this button.
@@ -66,7 +65,7 @@ public class runeDisplayManager : displayManager
         
         runeSprite.sprite = r.getRuneSprite();
         runeSprite.color = r.getRuneColor();
-        title.text = runicAtlas.spoilsTextAtlas[r.runeSpoilID].name;
+        title.text = ((description)runicAtlas.spoilsTextAtlas[r.runeSpoilID]).name;
         
         statsDisplay.text = r.parseRuneDescription();
         

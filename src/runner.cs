@@ -31,8 +31,7 @@ public class runner : MonoBehaviour
         d.runic_descriptions = ds;
         
 		string jsonStr = JsonUtility.ToJson (d);
-		// Uses a backslash separator, which targets Windows paths.
-		using(StreamWriter sw = new StreamWriter (Application.streamingAssetsPath + "\\textCNS.json")) {
+		using(StreamWriter sw = new StreamWriter (Application.streamingAssetsPath + "/textCNS.json")) {
 			
 			sw.WriteLine (jsonStr);
 
@@ -47,7 +46,7 @@ public class runner : MonoBehaviour
 	/// </summary>
 	public string ReadData() {
 		string str;
-		using(StreamReader sr = File.OpenText (Application.streamingAssetsPath + "\\textCNS.json")) {
+		using(StreamReader sr = File.OpenText (Application.streamingAssetsPath + "/textCNS.json")) {
 
 			str = sr.ReadToEnd ();
 			sr.Close ();

@@ -1,4 +1,3 @@
-using rpg.language;
 using TMPro;
 using UnityEngine;
 

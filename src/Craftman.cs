@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// The Craftman class.
+/// </summary>
+public class Craftman : abstractKind
+{
+    void Awake()
+    {
+        kindID = "Craftman";
+    }
+}

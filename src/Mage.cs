@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// The Mage class.
+/// </summary>
+public class Mage : abstractKind
+{
+    void Awake()
+    {
+        kindID = "Mage";
+    }
+}

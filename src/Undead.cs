@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// The Undead race.
+/// </summary>
+public class Undead : abstractKind
+{
+    void Awake()
+    {
+        kindID = "Undead";
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// The Warlock class.
+/// </summary>
+public class Warlock : abstractKind
+{
+    void Awake()
+    {
+        kindID = "Warlock";
+    }
+}

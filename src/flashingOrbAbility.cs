@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// The "Flashing Orb" ability.
+/// </summary>
+public class flashingOrbAbility : abstractAbility
+{
+    void Awake()
+    {
+        abilityID = "Flashing Orb";
+    }
+}

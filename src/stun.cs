@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// Debuff (atlas negative pool).
+/// </summary>
+public class stun : power
+{
+    void Awake()
+    {
+        id = "stun";
+        isDebuff = true;
+    }
+}
