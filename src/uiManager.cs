@@ -25,6 +25,17 @@ public class uiManager : MonoBehaviour
     public GameObject runeUI;
     public itemPanel ownedRunesDisplayPanel;
 
+    // Menu texts
+    public GameObject menuUI;
+    public TextMeshProUGUI soulText;
+    public TextMeshProUGUI[] minesTexts;
+    public TextMeshProUGUI runeEnergyText;
+    public TextMeshProUGUI timeFlaskText;
+    public TextMeshProUGUI enemyShardsText;
+    public TextMeshProUGUI starText;
+    public TextMeshProUGUI difficultyText;
+    public GameObject callButton;
+
     // ---------
     // game flow
     // ---------
@@ -49,7 +60,7 @@ public class uiManager : MonoBehaviour
 
     public void onMenuDifficultyModified(int difficulty)
     {
-
+        difficultyText.text = runicsAtlas.UITextAtlas[1] + " " + difficulty;
     }
 
     /// <summary>
@@ -65,12 +76,12 @@ public class uiManager : MonoBehaviour
     /// </summary>
     public void activateCall(bool active)
     {
-
+        callButton.SetActive(active);
     }
 
     public void onPlayerReinitialized(playerManager player)
     {
-
+        updateAllInfo(player);
     }
 
     // ---------
@@ -117,7 +128,7 @@ public class uiManager : MonoBehaviour
     /// </summary>
     public void updateStarTotalDisplay(playerManager player, bool inMenu)
     {
-
+        starText.text = "<sprite=\"star\" index=0>" + player.getCurrentStars() + "/" + player.getTotalStars();
     }
 
     public void toggleCardPackSelect(bool active)
@@ -208,7 +219,12 @@ public class uiManager : MonoBehaviour
 
     public void updateAllInfo(playerManager player)
     {
-
+        updateSoulInfo(player.soul);
+        updateMinesInfo(player.mines);
+        updateRuneEnergyInfo(player.runeEnergy);
+        updateTimeFlaskInfo(player);
+        updateEnemyFragmentInfo(player.enemyShards);
+        updateStarTotalDisplay(player, !gameManager.inBattle);
     }
 
     public void updateCashInfo(float cash)
@@ -218,32 +234,35 @@ public class uiManager : MonoBehaviour
 
     public void updateSoulInfo(float soul)
     {
-
+        soulText.text = "<sprite=\"soul\" index=0>" + utils.floatToStr(soul, true, true);
     }
 
     public void updateMinesInfo(float[] mines)
     {
-
+        for (int i = 0; i < minesTexts.Length; i++)
+        {
+            minesTexts[i].text = "<sprite=\"mine" + (i + 1) + "\" index=0>" + utils.floatToStr(mines[i], true, true);
+        }
     }
 
     public void updateRuneEnergyInfo(float runeEnergy)
     {
-
+        runeEnergyText.text = "<sprite=\"runeEnergy\" index=0>" + utils.floatToStr(runeEnergy, true, true);
     }
 
     public void updateTimeFlaskInfo(playerManager player)
     {
-
+        updateTimeFlaskInfo(player.timeFlask);
     }
 
     public void updateTimeFlaskInfo(float timeFlask)
     {
-
+        timeFlaskText.text = "<sprite=\"timeFlask\" index=0>" + utils.floatToStr(timeFlask, true, true);
     }
 
     public void updateEnemyFragmentInfo(float enemyShards)
     {
-
+        enemyShardsText.text = "<sprite=\"enemyShards\" index=0>" + utils.floatToStr(enemyShards, true, true);
     }
 
     public void updateScoreInfo(float score)

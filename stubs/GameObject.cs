@@ -46,6 +46,7 @@ namespace UnityEngine
         }
 
         public T AddComponent<T>() where T : Component => (T)Engine.AddComponent(this, typeof(T));
+        public Component AddComponent(Type componentType) => Engine.AddComponent(this, componentType);
 
         public T GetComponent<T>()
         {

@@ -1,0 +1,211 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+/// <summary>
+/// The player's typed input (README): each command is carried out on the scene, frames run, and
+/// what changed on screen is returned.
+/// </summary>
+public static class commands
+{
+    const float frame = 0.02f;
+    static List<string> shown = new List<string>();
+
+    /// <summary>
+    /// Runs one command line; returns the screen lines that changed (all of them for "screen").
+    /// </summary>
+    public static string run(string line)
+    {
+        string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (w.Length == 0)
+        {
+            return "";
+        }
+        string rest = line.Trim().Substring(w[0].Length).Trim();
+        switch (w[0])
+        {
+            case "key":
+                Host.KeyDown(rest);
+                Host.Step(frame);
+                Host.KeyUp(rest);
+                Host.Step(frame);
+                break;
+            case "hold":
+                string key = rest.Substring(0, rest.LastIndexOf(' '));
+                Host.KeyDown(key);
+                Host.Run(number(w[w.Length - 1]), frame);
+                Host.KeyUp(key);
+                Host.Step(frame);
+                break;
+            case "click":
+                GameObject target = find(rest);
+                if (target == null)
+                {
+                    return "no " + rest + " on screen\n";
+                }
+                Host.PointerOverUI = true;
+                Host.SendUIEvent(target, EventTriggerType.PointerClick);
+                Host.MouseDown(0);
+                Host.Step(frame);
+                Host.MouseUp(0);
+                Host.Step(frame);
+                Host.PointerOverUI = false;
+                break;
+            case "drag":
+                Host.MouseMove(number(w[1]), number(w[2]));
+                Host.Step(frame);
+                Host.MouseDown(0);
+                Host.Step(frame);
+                Host.MouseMove(number(w[3]), number(w[4]));
+                Host.Step(frame);
+                Host.Step(frame);
+                Host.MouseUp(0);
+                Host.Step(frame);
+                break;
+            case "rclick":
+                Host.MouseMove(number(w[1]), number(w[2]));
+                Host.Step(frame);
+                Host.MouseDown(1);
+                Host.Step(frame);
+                Host.MouseUp(1);
+                Host.Step(frame);
+                break;
+            case "uidrag":
+                GameObject dragged = find(string.Join(" ", w, 1, w.Length - 3));
+                if (dragged == null)
+                {
+                    return "no " + w[1] + " on screen\n";
+                }
+                Host.PointerOverUI = true;
+                Host.SendUIEvent(dragged, EventTriggerType.PointerEnter);
+                Host.SendUIEvent(dragged, EventTriggerType.BeginDrag);
+                Host.MouseMove(number(w[w.Length - 2]), number(w[w.Length - 1]));
+                Host.SendUIEvent(dragged, EventTriggerType.Drag);
+                Host.Step(frame);
+                Host.PointerOverUI = false;
+                Host.SendUIEvent(dragged, EventTriggerType.EndDrag);
+                Host.Step(frame);
+                break;
+            case "scroll":
+                Host.Scroll(number(rest));
+                Host.Step(frame);
+                break;
+            case "wait":
+                Host.Run(number(rest), frame);
+                break;
+            case "screen":
+                shown = screen();
+                return string.Join("\n", shown) + "\n";
+            case "quit":
+                Application.Quit();
+                return "";
+            default:
+                return "unknown command: " + w[0] + "\n";
+        }
+        Host.Run(0.1f, frame);
+        return changes();
+    }
+
+    static float number(string s)
+    {
+        return float.Parse(s, CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>
+    /// The active object of that name the player can act on, the last made first (a fresh card
+    /// before its template).
+    /// </summary>
+    static GameObject find(string name)
+    {
+        GameObject found = null;
+        foreach (GameObject go in Host.Objects)
+        {
+            if (go.name == name && go.activeInHierarchy)
+            {
+                found = go;
+            }
+        }
+        return found;
+    }
+
+    static string changes()
+    {
+        List<string> now = screen();
+        List<string> lines = new List<string>();
+        HashSet<string> before = new HashSet<string>(shown);
+        HashSet<string> after = new HashSet<string>(now);
+        foreach (string s in shown)
+        {
+            if (!after.Contains(s))
+            {
+                lines.Add("- " + s);
+            }
+        }
+        foreach (string s in now)
+        {
+            if (!before.Contains(s))
+            {
+                lines.Add("+ " + s);
+            }
+        }
+        shown = now;
+        return lines.Count == 0 ? "" : string.Join("\n", lines) + "\n";
+    }
+
+    /// <summary>
+    /// What the player sees: each active text, image, toggle and button by object name, and each
+    /// world object with a sprite, with its position.
+    /// </summary>
+    public static List<string> screen()
+    {
+        List<string> lines = new List<string>();
+        foreach (GameObject go in Host.Objects)
+        {
+            if (!go.activeInHierarchy)
+            {
+                continue;
+            }
+            TextMeshProUGUI t = go.GetComponent<TextMeshProUGUI>();
+            if (t != null && t.text != "")
+            {
+                lines.Add(go.name + ": " + t.text.Replace("\n", " / "));
+            }
+            Image i = go.GetComponent<Image>();
+            if (i != null && i.sprite != null)
+            {
+                lines.Add(go.name + " [image " + i.sprite.name + color(i.color) + (i.fillAmount < 1 ? " fill " + i.fillAmount.ToString("0.##", CultureInfo.InvariantCulture) : "") + "]");
+            }
+            Toggle tg = go.GetComponent<Toggle>();
+            if (tg != null)
+            {
+                lines.Add(go.name + " [toggle " + (tg.isOn ? "on" : "off") + "]");
+            }
+            Button b = go.GetComponent<Button>();
+            if (b != null)
+            {
+                lines.Add(go.name + " [button" + (b.interactable ? "" : " greyed") + "]");
+            }
+            SpriteRenderer sr = go.GetComponent<SpriteRenderer>();
+            if (sr != null && sr.sprite != null)
+            {
+                Vector3 p = go.transform.position;
+                lines.Add(go.name + " " + sr.sprite.name + color(sr.color) + " at (" + p.x.ToString("0.##", CultureInfo.InvariantCulture) + ", " + p.y.ToString("0.##", CultureInfo.InvariantCulture) + ")");
+            }
+        }
+        return lines;
+    }
+
+    static string color(Color c)
+    {
+        return c == Color.white ? "" : " colour " + hex(c);
+    }
+
+    static string hex(Color c)
+    {
+        return "#" + ((int)(c.r * 255)).ToString("X2") + ((int)(c.g * 255)).ToString("X2") + ((int)(c.b * 255)).ToString("X2");
+    }
+}
