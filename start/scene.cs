@@ -52,6 +52,11 @@ public static partial class scene
 
         resources();
         menu();
+        board();
+        waves();
+        techTree();
+        runes();
+        cards();
 
         Host.SceneLoading = false;
     }
@@ -87,6 +92,13 @@ public static partial class scene
         ui.runeUI = panel("runeUI", null, false);
         pm.ownedRunePage = Host.Create("runePage", ui.runeUI.transform).AddComponent<runePage>();
     }
+
+    // Each part of the game adds its objects in its own file.
+    static partial void board();
+    static partial void waves();
+    static partial void techTree();
+    static partial void runes();
+    static partial void cards();
 
     /// <summary>
     /// Resources.Load paths: the icon prefab and one prefab per skill class under its class name.
