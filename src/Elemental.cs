@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The Elemental race. Elemental skills compare runic.getSkillBoost() with the thresholds.
+/// The Elemental race. Elemental skills add vitality times xAmount (by kind level) and compare
+/// runic.getSkillBoost() with the thresholds.
 /// </summary>
 public class Elemental : abstractKind
 {
@@ -13,5 +14,6 @@ public class Elemental : abstractKind
     void Awake()
     {
         kindID = "Elemental";
+        xAmount = new float[] { 1f, 1.5f, 2f, 3f };
     }
 }

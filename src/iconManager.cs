@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using TMPro;
 
 /// <summary>
 /// The component on the Resources "UIResources/icon" prefab; the thing an icon stands for fills
@@ -8,15 +9,24 @@ using UnityEngine.UI;
 public class iconManager : MonoBehaviour
 {
     public Image icon;
+    /// <summary>
+    /// The name under the icon; hidden until enableTitle.
+    /// </summary>
+    public TextMeshProUGUI title;
 
     public void setIconInfo(runicData r)
     {
-
+        icon.sprite = r.image;
     }
 
     public void setIconInfo(skill s)
     {
+        icon.sprite = s.skillImage;
+    }
 
+    public void setIconInfo(abstractKind k)
+    {
+        icon.sprite = Resources.Load("kindsImages/" + k.kindID, typeof(Sprite)) as Sprite;
     }
 
     /// <summary>
@@ -24,6 +34,7 @@ public class iconManager : MonoBehaviour
     /// </summary>
     public void enableTitle(skill s)
     {
-
+        title.gameObject.SetActive(true);
+        title.text = s.skillName;
     }
 }

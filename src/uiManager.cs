@@ -19,6 +19,18 @@ public class uiManager : MonoBehaviour
     public bool IGWSActivated = false;
     public GameObject enemyInfoPanel;
     public runic selectedRunic;
+    public GameObject kindsPanel;
+    public TextMeshProUGUI kindLine;
+    public displayManager runicDisplay;
+
+    // Battle texts
+    public GameObject battleUI;
+    public TextMeshProUGUI cashText;
+    public TextMeshProUGUI scoreText;
+    public TextMeshProUGUI levelText;
+    public TextMeshProUGUI populationText;
+    public TextMeshProUGUI refreshPriceText;
+    public Image fHoldBar;
 
     // Menu screens
     public GameObject techTreeUI;
@@ -42,7 +54,10 @@ public class uiManager : MonoBehaviour
 
     public void onGameStart(playerManager player)
     {
-
+        menuUI.SetActive(false);
+        battleUI.SetActive(true);
+        updateCashInfo(player.cash);
+        updateRefreshPriceInfo(player);
     }
 
     /// <summary>
@@ -147,7 +162,7 @@ public class uiManager : MonoBehaviour
 
     public void closeAllRightPanels()
     {
-
+        runicDisplay.gameObject.SetActive(false);
     }
 
     public void backpackActivate()
@@ -172,7 +187,18 @@ public class uiManager : MonoBehaviour
 
     public void updateKindsDisplayer(List<abstractKind> kinds)
     {
-
+        // One line per kind on the board: its name, how many different runics count, its level.
+        for (int i = 0; i < kindsPanel.transform.childCount; i++)
+        {
+            Destroy(kindsPanel.transform.GetChild(i).gameObject);
+        }
+        runicsAtlas atlas = GameObject.Find("atlasManager").GetComponent<runicsAtlas>();
+        foreach (abstractKind k in kinds)
+        {
+            TextMeshProUGUI line = Instantiate(kindLine, kindsPanel.transform);
+            line.gameObject.name = k.kindID;
+            line.text = ((description)atlas.kindsTextAtlas[k.kindID]).name + " " + k.count + "  " + runicsAtlas.UITextAtlas[6] + " " + k.kindLevel;
+        }
     }
 
     public void updateAbilityDisplayer(List<abstractAbility> abilities)
@@ -200,12 +226,23 @@ public class uiManager : MonoBehaviour
     /// </summary>
     public void onFLongHold(float held, float total)
     {
-
+        fHoldBar.gameObject.SetActive(held > 0);
+        fHoldBar.fillAmount = held / total;
     }
 
     public void flickerPriceText()
     {
+        StartCoroutine(flicker(refreshPriceText));
+    }
 
+    /// <summary>
+    /// A text turns red for a moment, as when a price cannot be paid.
+    /// </summary>
+    System.Collections.IEnumerator flicker(TextMeshProUGUI text)
+    {
+        text.color = Color.red;
+        yield return new WaitForSeconds(0.5f);
+        text.color = Color.white;
     }
 
     public void flickerCraftText(playerManager player)
@@ -229,7 +266,7 @@ public class uiManager : MonoBehaviour
 
     public void updateCashInfo(float cash)
     {
-
+        cashText.text = "$ " + utils.floatToStr(cash, true, true);
     }
 
     public void updateSoulInfo(float soul)
@@ -267,7 +304,7 @@ public class uiManager : MonoBehaviour
 
     public void updateScoreInfo(float score)
     {
-
+        scoreText.text = runicsAtlas.UITextAtlas[13] + " " + utils.floatToStr(score, true, true);
     }
 
     public void updateMDPSInfo(float maxDPS)
@@ -277,17 +314,17 @@ public class uiManager : MonoBehaviour
 
     public void updataPlayerXPandLevel(playerManager player)
     {
-
+        levelText.text = runicsAtlas.UITextAtlas[6] + " " + player.playerLevel + "  " + runicsAtlas.UITextAtlas[7] + " " + utils.floatToStr(player.playerXP, true, true) + "/" + utils.floatToStr(player.xpUntilUpgrade, true, true);
     }
 
     public void updatePopulationInfo(playerManager player)
     {
-
+        populationText.text = runicsAtlas.UITextAtlas[8] + " " + player.currentPopulation + "/" + player.getMaxPopulation();
     }
 
     public void updateRefreshPriceInfo(playerManager player)
     {
-
+        refreshPriceText.text = runicsAtlas.UITextAtlas[9] + " $ " + player.refreshCost;
     }
 
     public void updateCraftAvaliable(playerManager player)

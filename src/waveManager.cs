@@ -12,11 +12,18 @@ public class waveManager : MonoBehaviour
     public static int waveNumber = 0;
 
     /// <summary>
+    /// The difficulty of the running game, as given to gameStart.
+    /// </summary>
+    public int difficulty = 1;
+    /// <summary>
     /// autoWaves is false only for the tutorial run, whose waves the tutorial starts itself.
     /// </summary>
+    public bool autoWaves = true;
+
     public void gameStart(int difficulty, bool autoWaves)
     {
-
+        this.difficulty = difficulty;
+        this.autoWaves = autoWaves;
     }
 
     public void gameEnd()

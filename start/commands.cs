@@ -172,7 +172,7 @@ public static class commands
             TextMeshProUGUI t = go.GetComponent<TextMeshProUGUI>();
             if (t != null && t.text != "")
             {
-                lines.Add(go.name + ": " + t.text.Replace("\n", " / "));
+                lines.Add(go.name + ": " + t.text.Replace("\n", " / ") + color(t.color) + at(go, false));
             }
             Image i = go.GetComponent<Image>();
             if (i != null && i.sprite != null)
@@ -192,11 +192,23 @@ public static class commands
             SpriteRenderer sr = go.GetComponent<SpriteRenderer>();
             if (sr != null && sr.sprite != null)
             {
-                Vector3 p = go.transform.position;
-                lines.Add(go.name + " " + sr.sprite.name + color(sr.color) + " at (" + p.x.ToString("0.##", CultureInfo.InvariantCulture) + ", " + p.y.ToString("0.##", CultureInfo.InvariantCulture) + ")");
+                lines.Add(go.name + " " + sr.sprite.name + color(sr.color) + at(go, true));
             }
         }
         return lines;
+    }
+
+    /// <summary>
+    /// Where a world object stands; UI stays at the origin and shows no position.
+    /// </summary>
+    static string at(GameObject go, bool always)
+    {
+        Vector3 p = go.transform.position;
+        if (!always && p.x == 0 && p.y == 0)
+        {
+            return "";
+        }
+        return " at (" + p.x.ToString("0.##", CultureInfo.InvariantCulture) + ", " + p.y.ToString("0.##", CultureInfo.InvariantCulture) + ")";
     }
 
     static string color(Color c)

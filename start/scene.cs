@@ -81,6 +81,7 @@ public static partial class scene
         ui.difficultyText = text("difficultyText", menu);
         button("difficultyUp", menu, () => gm.shiftDifficulty(1));
         button("difficultyDown", menu, () => gm.shiftDifficulty(-1));
+        pm.tutorialToggle = toggle("tutorialToggle", menu);
         ui.callButton = button("callButton", null, gm.reactCall).gameObject;
 
         gm.inBattleMenu = panel("inBattleMenu", null);
@@ -106,7 +107,10 @@ public static partial class scene
     static void resources()
     {
         GameObject icon = Host.CreatePrefab("icon");
-        icon.AddComponent<iconManager>().icon = icon.AddComponent<Image>();
+        iconManager im = icon.AddComponent<iconManager>();
+        im.icon = icon.AddComponent<Image>();
+        im.title = text("title", icon.transform);
+        im.title.gameObject.SetActive(false);
         Host.RegisterResource("UIResources/icon", icon);
         foreach (Type t in typeof(skill).Assembly.GetTypes())
         {
