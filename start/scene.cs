@@ -57,6 +57,8 @@ public static partial class scene
         techTree();
         runes();
         cards();
+        abilities();
+        menus();
 
         Host.SceneLoading = false;
     }
@@ -100,6 +102,8 @@ public static partial class scene
     static partial void techTree();
     static partial void runes();
     static partial void cards();
+    static partial void abilities();
+    static partial void menus();
 
     /// <summary>
     /// Resources.Load paths: the icon prefab and one prefab per skill class under its class name.
