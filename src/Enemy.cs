@@ -1,7 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// An enemy walking in along a row; shots hit it by its "Enemy" collider tag.
+/// An enemy walking in along a row; shots hit it by its "Enemy" collider tag. Its stats on the
+/// prefab are those of its kind at wave 1 and difficulty 1; waveManager scales them when it comes.
+/// It attacks the front line while the front stands, else the runic in its way; one that walks past
+/// the player's side ends the battle.
 /// </summary>
 public class Enemy : creature
 {
@@ -10,6 +13,119 @@ public class Enemy : creature
     /// Multiplies the reward for taking it down; shots multiply it by attackmodifier.rewardMult.
     /// </summary>
     public float rewardMult = 1f;
+    public float attack = 5;
+    public float armor = 0;
+    /// <summary>
+    /// World units per second (tiles are 3.5 wide).
+    /// </summary>
+    public float speed = 3.5f;
+    /// <summary>
+    /// Attacks per second.
+    /// </summary>
+    public float attackSpeed = 1;
+    /// <summary>
+    /// Cash and souls for taking it down, before gameManager.getRewardMultiplier.
+    /// </summary>
+    public float cashReward = 1;
+    public float soulReward = 1;
+    /// <summary>
+    /// The row it walks along and the wave it came with.
+    /// </summary>
+    public int row;
+    public int wave;
+
+    /// <summary>
+    /// x of the left edge of the player's side (column 0 is at -15.75); an enemy past it gets
+    /// through.
+    /// </summary>
+    const float boardLeft = -17.5f;
+    const float tile = 3.5f;
+    private float attackCooldown = 0;
+
+    /// <summary>
+    /// It finds the managers as soon as it is made, since it can be hit before its first frame.
+    /// </summary>
+    void Awake()
+    {
+        base.Start();
+    }
+
+    void Start()
+    {
+        showHealth();
+    }
+
+    void Update()
+    {
+        if (!gameManager.inBattle || currentHealth <= 0)
+        {
+            return;
+        }
+        attackCooldown -= Time.deltaTime;
+        battleFront front = gamemanager.theRedLine;
+        // It stops half a tile before the front, or a tile before the runic in its way.
+        bool atFront = front.getEffectivity() && transform.position.x <= front.transform.position.x + tile / 2;
+        runic blocker = atFront ? null : runicInTheWay();
+        if (atFront || blocker != null)
+        {
+            if (attackCooldown <= 0)
+            {
+                attackCooldown = 1 / attackSpeed;
+                if (atFront)
+                {
+                    front.getAttacked(attack, row);
+                }
+                else
+                {
+                    blocker.loseHealth(playermanager.calculateDamageRunicsTaken(afterArmor(attack, blocker.armor)), this);
+                }
+            }
+            return;
+        }
+        transform.position += new Vector3(-speed * Time.deltaTime, 0, 0);
+        if (transform.position.x < boardLeft)
+        {
+            gamemanager.onGameEnd();
+        }
+    }
+
+    /// <summary>
+    /// A standing runic on the board, in its row, within a tile ahead of it.
+    /// </summary>
+    runic runicInTheWay()
+    {
+        foreach (runic r in playermanager.ownedRunics)
+        {
+            float ahead = transform.position.x - r.transform.position.x;
+            if (r.getValidity() && r.placedgrid.y == row && ahead > 0 && ahead <= tile)
+            {
+                return r;
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// Armor 10 halves the damage, 30 quarters it.
+    /// </summary>
+    public static float afterArmor(float damage, float armor)
+    {
+        return damage * 10 / (10 + Mathf.Max(armor, 0));
+    }
+
+    /// <summary>
+    /// Pushed back to the right by a tenth of a tile per point, no farther than where enemies come
+    /// in; bosses only by a strong knock-back (strength 10 or more).
+    /// </summary>
+    public void applyKnockBack(float strength, bool strong)
+    {
+        if (isBoss && !strong)
+        {
+            return;
+        }
+        Vector3 p = transform.position;
+        transform.position = new Vector3(Mathf.Min(p.x + strength * tile / 10, waveManager.spawnX), p.y, p.z);
+    }
 
     public void endOfSecond()
     {
@@ -17,17 +133,47 @@ public class Enemy : creature
     }
 
     /// <summary>
-    /// strong is passed when strength is 10 or more.
+    /// isPercentage marks amount as a percentage of its health (attackmodifier.percentageDamage),
+    /// which armor does not reduce; otherwise armor does. The damage dealt counts for the player's
+    /// damage per second; at no health left it is taken down.
     /// </summary>
-    public void applyKnockBack(float strength, bool strong)
+    public void takeDamage(float amount, runic source, bool isPercentage = false, bool isCritical = false)
     {
-
+        if (currentHealth <= 0)
+        {
+            return;
+        }
+        float dealt = Mathf.Min(isPercentage ? health * amount / 100 : afterArmor(amount, armor), currentHealth);
+        currentHealth -= dealt;
+        playermanager.OnDamageDealt(dealt);
+        showHealth();
+        if (currentHealth <= 0)
+        {
+            takenDown();
+        }
     }
 
     /// <summary>
-    /// isPercentage marks amount as a percentage (attackmodifier.percentageDamage).
+    /// Cash and souls through the reward multipliers, maybe a spoil, then score, XP and the boss
+    /// rewards through gameManager.onTakeDown.
     /// </summary>
-    public void takeDamage(float amount, runic source, bool isPercentage = false, bool isCritical = false)
+    void takenDown()
+    {
+        gamemanager.enemiesList.Remove(this);
+        gamemanager.giveCash(gamemanager.getRewardMultiplier(cashReward * rewardMult, true));
+        gamemanager.giveSoul(gamemanager.getRewardMultiplier(soulReward * rewardMult));
+        if (gamemanager.decideIfHasSpoil())
+        {
+            gamemanager.gainSpoil(1);
+        }
+        gamemanager.onTakeDown(isBoss, wave);
+        Destroy(gameObject);
+    }
+
+    /// <summary>
+    /// Enemies are not dragged by the player.
+    /// </summary>
+    protected override void OnMouseDown()
     {
 
     }

@@ -1,3 +1,4 @@
+using TMPro;
 using UnityEngine;
 
 /// <summary>
@@ -6,11 +7,22 @@ using UnityEngine;
 public class itemPanel : MonoBehaviour
 {
     /// <summary>
-    /// Adds an item showing the spoil and returns the item object.
+    /// The item shown for a spoil: a text, named after the spoil's kind on the panel.
+    /// </summary>
+    public TextMeshProUGUI spoilItem;
+
+    /// <summary>
+    /// Adds an item showing the spoil (its name and quantity, in its colour) and returns the item
+    /// object.
     /// </summary>
     public GameObject getItem(spoilData spoil)
     {
-        return null;
+        TextMeshProUGUI item = Instantiate(spoilItem, transform);
+        string key = spoil.spoilKind.ToString();
+        item.gameObject.name = key;
+        item.text = ((description)runicsAtlas.spoilsTextAtlas[key]).name + " " + utils.floatToStr(spoil.quantity, true, true);
+        item.color = spoil.color;
+        return item.gameObject;
     }
 
     /// <summary>
@@ -24,6 +36,9 @@ public class itemPanel : MonoBehaviour
 
     public void removeAllItems()
     {
-
+        for (int i = 0; i < transform.childCount; i++)
+        {
+            Destroy(transform.GetChild(i).gameObject);
+        }
     }
 }

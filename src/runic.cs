@@ -50,9 +50,17 @@ public class runic : creature
     public float xp = 0;
     public skill inherentSkill;
     public abstractEquipment equipped1;
+    /// <summary>
+    /// The shots and hit boxes its attacks make.
+    /// </summary>
+    public bullet bulletPrefab;
+    public targetlessBullet targetlessBulletPrefab;
+    public healBullet healBulletPrefab;
+    public damageHitBox hitBoxPrefab;
 
     private runicsAtlas theAtlas;
     private bool gridEffectsApplied = false;
+    private float attackCooldown = 0;
 
     /// <summary>
     /// Takes its data from the atlas by runicID: tier, name, image, and its skill at the level of
@@ -83,21 +91,71 @@ public class runic : creature
         }
         resetBaseStats();
         currentHealth = health;
+        showHealth();
+    }
+
+    /// <summary>
+    /// Its health bar shows while it is on a board tile; standing there in battle it shoots the
+    /// nearest enemy in range at its attack speed.
+    /// </summary>
+    void Update()
+    {
+        base.Update();
+        if (healthBar != null)
+        {
+            healthBar.gameObject.SetActive(placedgrid != null && placedgrid.isValidGrid);
+        }
+        attackCooldown -= Time.deltaTime;
+        if (getValidity() && attackCooldown <= 0 && attackAction(attack, getAttackModifier(), null, true, false, false, inherentSkill != null ? inherentSkill.getBulletEffect() : null))
+        {
+            attackCooldown = 1 / attackSpeed;
+        }
     }
 
     public void endOfSecond()
     {
-
+        foreach (skill s in skills())
+        {
+            s.triggerEndOfSec();
+        }
     }
 
+    /// <summary>
+    /// Its skills' end-of-wave effects, and it is back to full health.
+    /// </summary>
     public void endOfWave()
     {
-
+        foreach (skill s in skills())
+        {
+            s.triggerEndOfWave();
+        }
+        currentHealth = health;
+        showHealth();
     }
 
     public void onEnemySpawn(Enemy e)
     {
+        foreach (skill s in skills())
+        {
+            s.onEnemySpawn(e);
+        }
+    }
 
+    /// <summary>
+    /// Its own skill and its equipment's, where it has them.
+    /// </summary>
+    private List<skill> skills()
+    {
+        List<skill> list = new List<skill>();
+        if (inherentSkill != null)
+        {
+            list.Add(inherentSkill);
+        }
+        if (equipped1 != null && equipped1.appliedSkill != null)
+        {
+            list.Add(equipped1.appliedSkill);
+        }
+        return list;
     }
 
     public attackmodifier getAttackModifier()
@@ -112,7 +170,43 @@ public class runic : creature
     /// </summary>
     public bool attackAction(float damage, attackmodifier modifier, GameObject target, bool isMainAttack, bool ignoreOthers, bool isHealing, bulletEffect effect = null, int variant = 0)
     {
-        return false;
+        if (target == null)
+        {
+            Enemy nearest = nearestEnemyInRange();
+            target = nearest == null ? null : nearest.gameObject;
+        }
+        // A heal shot is not an attack on an enemy.
+        if (target == null || isHealing)
+        {
+            return false;
+        }
+        bullet b = Instantiate(bulletPrefab, transform.position, Quaternion.identity);
+        b.target = target;
+        b.source = this;
+        b.damage = damage;
+        b.ignoreOthers = ignoreOthers;
+        b.setAttackModifier(modifier);
+        b.setBulletEffect(effect);
+        return true;
+    }
+
+    /// <summary>
+    /// The nearest enemy within actualRange, or null.
+    /// </summary>
+    public Enemy nearestEnemyInRange()
+    {
+        Enemy nearest = null;
+        float best = actualRange;
+        foreach (Enemy e in gamemanager.enemiesList)
+        {
+            float d = utils.distanceFrom(transform.position, e.transform.position);
+            if (d <= best)
+            {
+                best = d;
+                nearest = e;
+            }
+        }
+        return nearest;
     }
 
     public void doMultiAttack(float damage, attackmodifier modifier, int count, int maxTargets, bool isMainAttack, bool distinctTargets, bulletEffect effect)
@@ -133,9 +227,13 @@ public class runic : creature
 
     }
 
+    /// <summary>
+    /// At no health left it stands down (getValidity) until healed or the wave ends.
+    /// </summary>
     public void loseHealth(float amount, creature source = null)
     {
-
+        currentHealth = Mathf.Max(0, currentHealth - amount);
+        showHealth();
     }
 
     public void regenMana(float amount)
@@ -173,9 +271,12 @@ public class runic : creature
         return 0;
     }
 
+    /// <summary>
+    /// Whether it can act: in battle, on a board tile, with health left.
+    /// </summary>
     public bool getValidity()
     {
-        return false;
+        return gameManager.inBattle && placedgrid != null && placedgrid.isValidGrid && currentHealth > 0;
     }
 
     public List<abstractKind> getRunicClass()

@@ -34,6 +34,11 @@ public class uiManager : MonoBehaviour
 
     // Menu screens
     public GameObject techTreeUI;
+    /// <summary>
+    /// The player's tree under techTreeUI; hidden once the save is loaded, shown with the screen.
+    /// </summary>
+    public GameObject techTree;
+    public GameObject shopPanel;
     public GameObject runeUI;
     public itemPanel ownedRunesDisplayPanel;
 
@@ -60,23 +65,41 @@ public class uiManager : MonoBehaviour
         updateRefreshPriceInfo(player);
     }
 
+    // The end panel: its title, the score and wave reached, the spoils left to reveal
+    public GameObject endPanel;
+    public TextMeshProUGUI endTitleText;
+    public TextMeshProUGUI endScoreText;
+    public TextMeshProUGUI endWaveText;
+    public TextMeshProUGUI endSpoilsText;
+
     /// <summary>
-    /// endType 2 is the end the player chose through the call (gameManager.reactCall).
+    /// endType 2 is the end the player chose through the call (gameManager.reactCall). The battle
+    /// UI gives way to the end panel with the final score and the wave reached.
     /// </summary>
     public void onGameEnd(playerManager player, int endType)
     {
-
+        battleUI.SetActive(false);
+        activateCall(false);
+        endPanel.SetActive(true);
+        endTitleText.text = runicsAtlas.UITextAtlas[26];
+        endScoreText.text = runicsAtlas.UITextAtlas[13] + " " + utils.floatToStr(player.score, true, true);
+        endWaveText.text = runicsAtlas.UITextAtlas[3] + " " + waveManager.waveNumber;
+        updateSpoilsInfo(player);
     }
 
     public void backToMenu(playerManager player)
     {
-
+        endPanel.SetActive(false);
+        menuUI.SetActive(true);
+        updateAllInfo(player);
     }
 
     public void onMenuDifficultyModified(int difficulty)
     {
         difficultyText.text = runicsAtlas.UITextAtlas[1] + " " + difficulty;
     }
+
+    public TextMeshProUGUI speedText;
 
     /// <summary>
     /// speed is gameManager.gameSpeed: 0 when paused, else the multiplier 1 to 3.
@@ -133,9 +156,14 @@ public class uiManager : MonoBehaviour
 
     }
 
+    /// <summary>
+    /// The stars of the difficulty played, out of the three its boss waves 20, 50 and 100 give.
+    /// </summary>
+    public TextMeshProUGUI starsText;
+
     public void updateStars(int oldStars, int newStars)
     {
-
+        starsText.text = runicsAtlas.UITextAtlas[35] + " " + newStars + "/3";
     }
 
     /// <summary>
@@ -175,11 +203,23 @@ public class uiManager : MonoBehaviour
 
     }
 
+    public TextMeshProUGUI enemyLine;
+
+    /// <summary>
+    /// Opens (or closes) the list of the kinds of enemy now in the battle, each with its
+    /// description; an enemy is the copy of the prefab named after its kind.
+    /// </summary>
     public void enemyPanelActivate()
     {
 
     }
 
+    public GameObject runicAtlasPanel;
+    public runicsInfo runicEntry;
+
+    /// <summary>
+    /// Opens (or closes) the atlas: every runic with its image, name, description, kinds and skill.
+    /// </summary>
     public void runicPanelActivate()
     {
 
@@ -200,6 +240,9 @@ public class uiManager : MonoBehaviour
             line.text = ((description)atlas.kindsTextAtlas[k.kindID]).name + " " + k.count + "  " + runicsAtlas.UITextAtlas[6] + " " + k.kindLevel;
         }
     }
+
+    public GameObject abilitiesPanel;
+    public Button abilityEntry;
 
     public void updateAbilityDisplayer(List<abstractAbility> abilities)
     {
@@ -307,9 +350,17 @@ public class uiManager : MonoBehaviour
         scoreText.text = runicsAtlas.UITextAtlas[13] + " " + utils.floatToStr(score, true, true);
     }
 
+    public TextMeshProUGUI mdpsText;
+    public TextMeshProUGUI waveText;
+
     public void updateMDPSInfo(float maxDPS)
     {
+        mdpsText.text = runicsAtlas.UITextAtlas[14] + " " + utils.floatToStr(maxDPS, true, true);
+    }
 
+    public void updateWaveInfo(int wave)
+    {
+        waveText.text = runicsAtlas.UITextAtlas[3] + " " + wave;
     }
 
     public void updataPlayerXPandLevel(playerManager player)
@@ -332,18 +383,31 @@ public class uiManager : MonoBehaviour
 
     }
 
+    /// <summary>
+    /// The spoils won in battle, and on the end panel those not revealed yet.
+    /// </summary>
+    public TextMeshProUGUI spoilsText;
+
     public void updateSpoilsInfo(playerManager player)
     {
-
+        spoilsText.text = endSpoilsText.text = runicsAtlas.UITextAtlas[15] + " " + player.numSpoils;
     }
 
     /// <summary>
     /// Called after each spoil revealed by gameManager.uncover; counter and continueButton may be
-    /// null.
+    /// null. The counter shows the spoils left; the button works once none is left.
     /// </summary>
     public void keepUpdateSpoils(playerManager player, TextMeshProUGUI counter, Button continueButton)
     {
-
+        updateSpoilsInfo(player);
+        if (counter != null)
+        {
+            counter.text = runicsAtlas.UITextAtlas[15] + " " + player.numSpoils;
+        }
+        if (continueButton != null)
+        {
+            continueButton.interactable = player.numSpoils <= 0;
+        }
     }
 
     // ---------
@@ -351,15 +415,49 @@ public class uiManager : MonoBehaviour
     // ---------
 
     /// <summary>
-    /// time -1 keeps the text until the tutorial moves on; toClick lets a click move it on.
+    /// A button: a click on it moves the tutorial on (playerManager.narrativeStep) while it is
+    /// interactable.
+    /// </summary>
+    public Button narrative;
+    public TextMeshProUGUI narrativeText;
+
+    /// <summary>
+    /// time -1 keeps the text until the tutorial moves on; toClick lets a click move it on. An
+    /// empty text hides the narrative.
     /// </summary>
     public void setNarrative(string text, float time, bool toClick)
     {
 
     }
 
+    /// <summary>
+    /// State 2 asks for the tutorial's battle: it waits for it (tutorialBattleStart), not for a
+    /// click.
+    /// </summary>
     public void tutorialStateUpdate(int state)
     {
 
+    }
+
+    /// <summary>
+    /// The start button: the tutorial's battle (difficulty 0) begins at state 3, whichever of the
+    /// menu's texts (0 to 2) was shown.
+    /// </summary>
+    public void tutorialBattleStart()
+    {
+
+    }
+
+    /// <summary>
+    /// The player did what a state asks of the switches: opening the kinds (48) or the abilities
+    /// (62) moves the tutorial on at that state.
+    /// </summary>
+    public void tutorialAction(int state)
+    {
+        playerManager player = GameObject.Find("implicitPlayer").GetComponent<playerManager>();
+        if (!player.doneTutorial && player.tutorialState == state + gameManager.statusPrefix)
+        {
+            player.narrativeStep();
+        }
     }
 }

@@ -1,7 +1,8 @@
 /// <summary>
-/// A scripted wave (the tutorial's): enemy i of kind enemyKinds[i] comes in at spawnTimes[i] on
-/// row spawnRows[i]; the three arrays have one entry per enemy. The tutorial always passes 5, 20
-/// and false for the other values.
+/// A wave, scripted (the tutorial's) or made by waveManager: enemy i of kind enemyKinds[i] comes
+/// in at spawnTimes[i] seconds on row spawnRows[i]; the three arrays have one entry per enemy.
+/// rows is the number of rows; level is the level the enemies' stats are scaled to (an ordinary
+/// wave's is its number); a boss wave is led by a boss. The tutorial passes 5, 20 and false.
 /// </summary>
 public class waveSpecifier
 {

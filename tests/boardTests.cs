@@ -5,12 +5,12 @@ using Xunit;
 public class boardTests
 {
     /// <summary>
-    /// A battle at difficulty 1 after the tutorial, with the shop stocked from the given runics.
+    /// A battle at difficulty 1 (the default once the tutorial is done), with the shop stocked
+    /// from the given runics.
     /// </summary>
     static void battle(params string[] shop)
     {
         play.start(tutorialDone: true);
-        play.type("click difficultyUp");
         play.type("click startBattle");
         if (shop.Length > 0)
         {
