@@ -289,7 +289,7 @@ public class gameManager : MonoBehaviour
 
         // These tutorial states advance at a wave's end and match the waves started in
         // tutorialStateUpdate.
-        if(playermanager.tutorialState == 9+statusPrefix || playermanager.tutorialState == 28+statusPrefix || playermanager.tutorialState == 35+statusPrefix){
+        if(playermanager.tutorialState == 9+statusPrefix || playermanager.tutorialState == 28+statusPrefix || playermanager.tutorialState == 35+statusPrefix || playermanager.tutorialState == 64+statusPrefix || playermanager.tutorialState == 69+statusPrefix){
             if(!playermanager.doneTutorial){
                 playermanager.narrativeStep();
             }

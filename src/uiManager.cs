@@ -106,7 +106,7 @@ public class uiManager : MonoBehaviour
     /// </summary>
     public void updateGameSpeedDisplay(int speed)
     {
-
+        speedText.text = speed == 0 ? runicsAtlas.UITextAtlas[25] : runicsAtlas.UITextAtlas[40] + " " + speed + "x";
     }
 
     /// <summary>
@@ -191,6 +191,8 @@ public class uiManager : MonoBehaviour
     public void closeAllRightPanels()
     {
         runicDisplay.gameObject.SetActive(false);
+        enemyInfoPanel.SetActive(false);
+        runicAtlasPanel.SetActive(false);
     }
 
     public void backpackActivate()
@@ -211,7 +213,32 @@ public class uiManager : MonoBehaviour
     /// </summary>
     public void enemyPanelActivate()
     {
-
+        bool open = !enemyInfoPanel.activeSelf;
+        closeAllRightPanels();
+        enemyInfoPanel.SetActive(open);
+        if (!open)
+        {
+            return;
+        }
+        for (int i = 0; i < enemyInfoPanel.transform.childCount; i++)
+        {
+            Destroy(enemyInfoPanel.transform.GetChild(i).gameObject);
+        }
+        TextMeshProUGUI title = Instantiate(enemyLine, enemyInfoPanel.transform);
+        title.gameObject.name = "enemiesTitle";
+        title.text = runicsAtlas.UITextAtlas[34];
+        HashSet<string> listed = new HashSet<string>();
+        foreach (Enemy e in GetComponent<gameManager>().enemiesList)
+        {
+            string kind = e.name.Replace("(Clone)", "");
+            if (listed.Add(kind) && runicsAtlas.enemyTextAtlas.ContainsKey(kind))
+            {
+                description d = (description)runicsAtlas.enemyTextAtlas[kind];
+                TextMeshProUGUI line = Instantiate(enemyLine, enemyInfoPanel.transform);
+                line.gameObject.name = kind;
+                line.text = d.name + ": " + d.simple_description;
+            }
+        }
     }
 
     public GameObject runicAtlasPanel;
@@ -222,7 +249,18 @@ public class uiManager : MonoBehaviour
     /// </summary>
     public void runicPanelActivate()
     {
-
+        bool open = !runicAtlasPanel.activeSelf;
+        closeAllRightPanels();
+        runicAtlasPanel.SetActive(open);
+        if (open && runicAtlasPanel.transform.childCount == 0)
+        {
+            foreach (runicData r in GameObject.Find("atlasManager").GetComponent<runicsAtlas>().library)
+            {
+                runicsInfo entry = Instantiate(runicEntry, runicAtlasPanel.transform);
+                entry.gameObject.name = r.runicID;
+                entry.initializeByRunicData(r);
+            }
+        }
     }
 
     public void updateKindsDisplayer(List<abstractKind> kinds)
@@ -427,7 +465,9 @@ public class uiManager : MonoBehaviour
     /// </summary>
     public void setNarrative(string text, float time, bool toClick)
     {
-
+        narrativeText.text = text;
+        narrative.gameObject.SetActive(text != "");
+        narrative.interactable = toClick;
     }
 
     /// <summary>
@@ -436,7 +476,10 @@ public class uiManager : MonoBehaviour
     /// </summary>
     public void tutorialStateUpdate(int state)
     {
-
+        if (state == 2 + gameManager.statusPrefix)
+        {
+            narrative.interactable = false;
+        }
     }
 
     /// <summary>
@@ -445,7 +488,11 @@ public class uiManager : MonoBehaviour
     /// </summary>
     public void tutorialBattleStart()
     {
-
+        playerManager player = GameObject.Find("implicitPlayer").GetComponent<playerManager>();
+        if (!player.doneTutorial && gameManager.inBattle && GetComponent<gameManager>().difficulty == 0 && player.tutorialState < 3 + gameManager.statusPrefix)
+        {
+            player.setTutorialState(3 + gameManager.statusPrefix);
+        }
     }
 
     /// <summary>

@@ -47,6 +47,8 @@ public static class commands
                 {
                     return "no " + rest + " on screen\n";
                 }
+                // The pointer is on the UI, not over whatever world object the last drag left it on.
+                Host.MouseMove(-1000, -1000);
                 Host.PointerOverUI = true;
                 Host.SendUIEvent(target, EventTriggerType.PointerClick);
                 Host.MouseDown(0);

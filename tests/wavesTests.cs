@@ -176,8 +176,8 @@ public class wavesTests
         scene.pm.gainSpoil(3);
         Assert.Equal("spoilsText: Spoils 3", play.shown("spoilsText"));
         float soul = scene.pm.soul;
-        scene.gm.onGameEnd();
-        string end = play.type("wait 0.1");
+        play.type("key escape");
+        string end = play.type("click backToMenuButton");
         Assert.Contains("+ endWave: Wave 1", end);
         Assert.Contains("+ endScore: Score 0", end);
         Assert.Contains("+ endSpoils: Spoils 3", end);
