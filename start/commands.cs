@@ -159,12 +159,14 @@ public static class commands
     }
 
     /// <summary>
-    /// What the player sees: each active text, image, toggle and button by object name, and each
-    /// world object with a sprite, with its position.
+    /// What the player sees: where the camera looks, each active text, image, toggle and button by
+    /// object name, and each world object with a sprite, with its position.
     /// </summary>
     public static List<string> screen()
     {
         List<string> lines = new List<string>();
+        Camera view = Camera.main;
+        lines.Add("camera" + at(view.gameObject, true) + " view " + view.fieldOfView.ToString(CultureInfo.InvariantCulture));
         foreach (GameObject go in Host.Objects)
         {
             if (!go.activeInHierarchy)
