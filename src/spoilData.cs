@@ -19,8 +19,9 @@ public class spoilData
     }
 
     /// <summary>
-    /// Whether this kind can drop for the player now; canGiveSoul false leaves soul out. A mine
-    /// needs the mining ability for it, the other resources their tech-tree unlock.
+    /// Whether this kind can drop for the player now; canGiveSoul false leaves soul out. Common ore
+    /// always can, and each level of mining ability opens the next ore; the other resources need
+    /// their tech-tree unlock.
     /// </summary>
     public bool isInPool(playerManager player, bool canGiveSoul)
     {
@@ -31,7 +32,7 @@ public class spoilData
             case spoilKind.enemyShard: return player.unlockedShards;
             case spoilKind.timeFlask: return player.unlockedTimeFlask;
         }
-        return spoilKind <= spoilKind.mine5 && (int)spoilKind - 1 < playerManager.miningAbility;
+        return spoilKind <= spoilKind.mine5 && (int)spoilKind - 1 <= playerManager.miningAbility;
     }
 
     /// <summary>

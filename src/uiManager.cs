@@ -128,22 +128,23 @@ public class uiManager : MonoBehaviour
 
     public void enableTechTree()
     {
-
+        techTreeUI.SetActive(true);
+        techTree.SetActive(true);
     }
 
     public void disableTechTree()
     {
-
+        techTreeUI.SetActive(false);
     }
 
     public void enableShopPanel()
     {
-
+        shopPanel.SetActive(true);
     }
 
     public void disableShopPanel()
     {
-
+        shopPanel.SetActive(false);
     }
 
     public void enableRunePage(playerManager player)

@@ -182,8 +182,8 @@ public class wavesTests
         Assert.Contains("+ endScore: Score 0", end);
         Assert.Contains("+ endSpoils: Spoils 3", end);
         Assert.Contains("+ endSpoils: Spoils 0", play.type("wait 1"));
-        Assert.Equal(soul + 3 * 60, scene.pm.soul);
-        Assert.Equal(4, commands.screen().FindAll(l => l.StartsWith("soul: Soul")).Count);
+        Assert.Equal(1 + 3, scene.gm.endGameSpoilsIndicator.transform.childCount);
+        Assert.Equal(soul + 60 * commands.screen().FindAll(l => l == "soul: Soul 60").Count, scene.pm.soul);
         Assert.Equal(1, scene.pm.maxWaves[2]);
         Assert.Contains("+ startBattle [button]", play.type("click backToMenu"));
         Assert.Null(play.shown("endTitle"));
