@@ -95,7 +95,7 @@ public class DragCardCommand
 			if (rune != null){
 				rune.runedata = instance.GetComponent<runeItem>().runeData;
 			}
-			usedItem = true;
+			usedItem = actualUseable = true;
         });
 		EventTrigger.Entry entry2 = new EventTrigger.Entry();//一个entry就是一个事件，相当于对Drag这个事件进行监听
 		entry2.eventID = EventTriggerType.Drag;

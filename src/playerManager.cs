@@ -211,9 +211,9 @@ public class playerManager : MonoBehaviour
         masterDeck = new cardgroup();
         for (int i = 0; i < 4; i++)
         {
-            carddata newOne = new runicCarddata(theAtlas.library[0], 0, 4);
+            carddata newOne = new runicCarddata(theAtlas.library[0], 1, 4);
             masterDeck.Add(newOne);
-            carddata newOne2 = new runicCarddata(theAtlas.library[1], 0, 4);
+            carddata newOne2 = new runicCarddata(theAtlas.library[1], 1, 4);
             masterDeck.Add(newOne2);
         }
         drawPile = utils.DeepCopy(masterDeck);

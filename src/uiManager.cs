@@ -147,6 +147,15 @@ public class uiManager : MonoBehaviour
         shopPanel.SetActive(false);
     }
 
+    /// <summary>
+    /// The selected rune's panel on the rune page.
+    /// </summary>
+    public runeDisplayManager runeDisplay;
+
+    /// <summary>
+    /// Shows the rune page as it stands: the slots the tech tree opens, no rune selected, and the
+    /// owned runes not equipped. Runes call it again whenever the page changes.
+    /// </summary>
     public void enableRunePage(playerManager player)
     {
 
@@ -175,14 +184,47 @@ public class uiManager : MonoBehaviour
         starText.text = "<sprite=\"star\" index=0>" + player.getCurrentStars() + "/" + player.getTotalStars();
     }
 
+    // The choice of three card packs bought with a star, and the collection of packs
+    public GameObject cardPackPanel;
+    public TextMeshProUGUI cardPackTitle;
+    public cardPanelManager cardPackCards;
+    public cardQueryManager cardCollection;
+
+    /// <summary>
+    /// Opens the choice of three packs not yet owned (gameManager.initializeCardPackBonus), the
+    /// same three until one is picked; clicking one unlocks it (CardPackbonus.onSelected).
+    /// </summary>
     public void toggleCardPackSelect(bool active)
     {
-
+        cardPackPanel.SetActive(active);
+        cardPackCards.clearCards();
+        if (active)
+        {
+            cardPackTitle.text = runicsAtlas.UITextAtlas[44];
+            gameManager gm = GetComponent<gameManager>();
+            gm.initializeCardPackBonus();
+            foreach (CardPackbonus b in gm.cardPackBonuses)
+            {
+                cardPackCards.generateCard(b).name = b.id;
+            }
+        }
     }
 
+    /// <summary>
+    /// The next purchase offers three new packs; the collection shows the one just owned.
+    /// </summary>
     public void onPickedCardPack(playerManager player)
     {
+        GetComponent<gameManager>().resetCardPackBonus();
+        cardCollection.initCardQuery(true);
+    }
 
+    /// <summary>
+    /// The menu's card-mode toggle: battles started while it is on are played with cards.
+    /// </summary>
+    public void toggleCardMode(Toggle toggle)
+    {
+        gameManager.isCardMode = toggle.isOn;
     }
 
     // ---------
@@ -196,6 +238,10 @@ public class uiManager : MonoBehaviour
         runicAtlasPanel.SetActive(false);
     }
 
+    /// <summary>
+    /// B opens or closes the backpack, W the workshop: each flips its switch, which shows its panel
+    /// and sets bpActivated or IGWSActivated.
+    /// </summary>
     public void backpackActivate()
     {
 
@@ -288,19 +334,56 @@ public class uiManager : MonoBehaviour
 
     }
 
+    // The bonus picks a boss gives: the button, and the panel it opens with the three offered
+    public Button bonusButton;
+    public TextMeshProUGUI bonusButtonText;
+    public GameObject bonusPanel;
+    public cardPanelManager bonusCards;
+
+    /// <summary>
+    /// The button shows while picks are available; its panel holds the three bonuses offered
+    /// (gameManager.initializeBonus), dealt once until one is picked.
+    /// </summary>
     public void onBonusAvaliableModified(playerManager player)
     {
-
+        bonusButton.gameObject.SetActive(player.bonusAvaliable > 0);
+        bonusButtonText.text = runicsAtlas.UITextAtlas[43] + " (" + player.bonusAvaliable + ")";
+        if (player.bonusAvaliable <= 0)
+        {
+            bonusPanel.SetActive(false);
+            bonusCards.clearCards();
+        }
+        else if (bonusCards.getItemCount() == 0)
+        {
+            gameManager gm = GetComponent<gameManager>();
+            gm.initializeBonus();
+            foreach (Bonus b in gm.avaliableBonuses)
+            {
+                bonusCards.generateCard(b).name = b.id;
+            }
+        }
     }
 
+    /// <summary>
+    /// A pick is used: its panel closes and, if picks are left, the next three are dealt.
+    /// </summary>
     public void onPickedBonus(playerManager player)
     {
-
+        bonusPanel.SetActive(false);
+        bonusCards.clearCards();
+        onBonusAvaliableModified(player);
     }
+
+    // Card mode: how many cards are in the draw pile, the hand and the discard pile
+    public TextMeshProUGUI drawCountText;
+    public TextMeshProUGUI handCountText;
+    public TextMeshProUGUI discardCountText;
 
     public void updateCardGroupsCounts(playerManager player)
     {
-
+        drawCountText.text = player.drawPile.Count.ToString();
+        handCountText.text = player.hand.Count.ToString();
+        discardCountText.text = player.discardpile.Count.ToString();
     }
 
     /// <summary>
@@ -416,6 +499,8 @@ public class uiManager : MonoBehaviour
     {
         refreshPriceText.text = runicsAtlas.UITextAtlas[9] + " $ " + player.refreshCost;
     }
+
+    public TextMeshProUGUI craftText;
 
     public void updateCraftAvaliable(playerManager player)
     {

@@ -77,20 +77,37 @@ public static class commands
                 Host.Step(frame);
                 break;
             case "uidrag":
-                GameObject dragged = find(string.Join(" ", w, 1, w.Length - 3));
-                if (dragged == null)
+                // Dropped at world (X, Y), or on another UI element named last (a card back on the hand).
+                float x;
+                bool onUI = !float.TryParse(w[w.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out x);
+                GameObject dragged = find(string.Join(" ", w, 1, w.Length - (onUI ? 2 : 3)));
+                GameObject dropOn = onUI ? find(w[w.Length - 1]) : null;
+                if (dragged == null || (onUI && dropOn == null))
                 {
-                    return "no " + w[1] + " on screen\n";
+                    return "no " + rest + " on screen\n";
                 }
+                Host.MouseMove(-1000, -1000);
                 Host.PointerOverUI = true;
+                Host.MouseDown(0);
+                Host.Step(frame);
                 Host.SendUIEvent(dragged, EventTriggerType.PointerEnter);
                 Host.SendUIEvent(dragged, EventTriggerType.BeginDrag);
-                Host.MouseMove(number(w[w.Length - 2]), number(w[w.Length - 1]));
+                if (!onUI)
+                {
+                    Host.MouseMove(number(w[w.Length - 2]), x);
+                }
                 Host.SendUIEvent(dragged, EventTriggerType.Drag);
                 Host.Step(frame);
-                Host.PointerOverUI = false;
+                if (onUI)
+                {
+                    Host.SendUIEvent(dropOn, EventTriggerType.PointerEnter);
+                }
+                Host.PointerOverUI = onUI;
                 Host.SendUIEvent(dragged, EventTriggerType.EndDrag);
                 Host.Step(frame);
+                Host.MouseUp(0);
+                Host.Step(frame);
+                Host.PointerOverUI = false;
                 break;
             case "scroll":
                 Host.Scroll(number(rest));

@@ -125,7 +125,7 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
     }
 
-    /// <summary>Screen point = world point: the camera does not transform anything.</summary>
+    /// <summary>Screen point = world point on x and y; a screen z is the distance in front of the camera, as in Unity.</summary>
     public class Camera : Behaviour
     {
         public float fieldOfView { get; set; } = 60f;
@@ -145,8 +145,8 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 ScreenToWorldPoint(Vector3 position) => position;
-        public Vector3 WorldToScreenPoint(Vector3 position) => position;
+        public Vector3 ScreenToWorldPoint(Vector3 position) => new Vector3(position.x, position.y, transform.position.z + position.z);
+        public Vector3 WorldToScreenPoint(Vector3 position) => new Vector3(position.x, position.y, position.z - transform.position.z);
     }
 
     public class Material : Object
