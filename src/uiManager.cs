@@ -331,7 +331,25 @@ public class uiManager : MonoBehaviour
 
     public void updateAbilityDisplayer(List<abstractAbility> abilities)
     {
-
+        // One entry per owned ability: its name, level and, for an active one, the seconds left
+        // before it can be cast; clicking the entry casts it.
+        for (int i = 0; i < abilitiesPanel.transform.childCount; i++)
+        {
+            Destroy(abilitiesPanel.transform.GetChild(i).gameObject);
+        }
+        foreach (abstractAbility a in abilities)
+        {
+            if (a.skillLevel <= 0)
+            {
+                continue;
+            }
+            Button entry = Instantiate(abilityEntry, abilitiesPanel.transform);
+            entry.gameObject.name = a.abilityID;
+            entry.interactable = a.canCast();
+            entry.onClick.AddListener(a.cast);
+            string cooldown = a.casttype == abstractAbility.CAST_TYPES.PASSIVE ? "" : "  " + utils.floatToStr(a.coolDownLeft, false, true, true) + "s";
+            entry.GetComponent<TextMeshProUGUI>().text = ((description)runicsAtlas.abilityTextAtlas[a.abilityID]).name + "  " + runicsAtlas.UITextAtlas[6] + " " + a.skillLevel + cooldown;
+        }
     }
 
     // The bonus picks a boss gives: the button, and the panel it opens with the three offered
