@@ -26,12 +26,28 @@ public class itemPanel : MonoBehaviour
     }
 
     /// <summary>
-    /// Adds an item for the rune and returns the item object. updateEquippedRunes clones the
-    /// returned object as the rune placed on the rune page, so it must carry a rune component.
+    /// The item shown for a rune (runeItem) and the rune placed on the rune page (rune).
     /// </summary>
-    public GameObject getItem(runeData rune, bool draggable, bool equipped)
+    public runeItem runeItem;
+    public GameObject rune;
+
+    /// <summary>
+    /// Adds an item showing the rune, named after its runeSpoilID, and returns the item object.
+    /// An equipped rune sits on the rune page instead: no item is added and the rune prefab is
+    /// returned, which updateEquippedRunes clones onto the rune's slot.
+    /// </summary>
+    public GameObject getItem(runeData rd, bool draggable, bool equipped)
     {
-        return null;
+        if (equipped)
+        {
+            return rune;
+        }
+        runeItem item = Instantiate(runeItem, transform);
+        item.gameObject.name = rd.runeSpoilID;
+        item.runeData = rd;
+        item.draggable = draggable;
+        item.resetItemInfo();
+        return item.gameObject;
     }
 
     public void removeAllItems()

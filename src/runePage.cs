@@ -22,18 +22,35 @@ public class runePage : MonoBehaviour
     public List<runeSlot> allRuneSlots = new List<runeSlot>();
 
     /// <summary>
-    /// Opens the first unlocked slots and locks the rest.
+    /// Opens the first unlocked slots and locks the rest (shown grey).
     /// </summary>
     public void resetUnlockedSlots(int unlocked)
     {
-
+        for (int i = 0; i < allRuneSlots.Count; i++)
+        {
+            allRuneSlots[i].locked = i >= unlocked;
+            allRuneSlots[i].GetComponent<SpriteRenderer>().color = allRuneSlots[i].locked ? Color.grey : Color.white;
+        }
     }
 
     /// <summary>
-    /// Recomputes allRuneBuff from the equipped runes.
+    /// Recomputes allRuneBuff from the runes on the slots, at their current level.
     /// </summary>
     public void updateBuff()
     {
-
+        allRuneBuff.buffs = new float[17];
+        foreach (runeSlot s in allRuneSlots)
+        {
+            if (s.placedRune == null)
+            {
+                continue;
+            }
+            runeData r = s.placedRune.runedata;
+            r.calcLevel();
+            for (int i = 0; i < r.entries.Length; i++)
+            {
+                allRuneBuff.buffs[r.entries[i]] += r.entryValue(i);
+            }
+        }
     }
 }

@@ -158,12 +158,30 @@ public class uiManager : MonoBehaviour
     /// </summary>
     public void enableRunePage(playerManager player)
     {
-
+        runeUI.SetActive(true);
+        player.ownedRunePage.resetUnlockedSlots(3 + player.extraSlotsUnlocked);
+        foreach (runeSlot s in player.ownedRunePage.allRuneSlots)
+        {
+            if (s.placedRune != null)
+            {
+                s.placedRune.selected = false;
+            }
+        }
+        runeDisplay.loseSelected();
+        runeDisplay.gameObject.SetActive(false);
+        ownedRunesDisplayPanel.removeAllItems();
+        foreach (runeData r in player.ownedRunes)
+        {
+            if (r.equipped == 0)
+            {
+                ownedRunesDisplayPanel.getItem(r, true, false);
+            }
+        }
     }
 
     public void disableRunePage()
     {
-
+        runeUI.SetActive(false);
     }
 
     /// <summary>
