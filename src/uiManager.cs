@@ -59,7 +59,11 @@ public class uiManager : MonoBehaviour
 
     public void onGameStart(playerManager player)
     {
+        // The menu's screens close with it.
         menuUI.SetActive(false);
+        disableTechTree();
+        disableShopPanel();
+        disableRunePage();
         battleUI.SetActive(true);
         updateCashInfo(player.cash);
         updateRefreshPriceInfo(player);

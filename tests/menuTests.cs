@@ -31,4 +31,17 @@ public class menuTests
         }
         Assert.Equal("difficultyText: Difficulty 0", play.shown("difficultyText"));
     }
+
+    [Fact]
+    public void theMenusScreensCloseWhenABattleStarts()
+    {
+        play.start(tutorialDone: true);
+        play.type("click techTreeButton");
+        play.type("click shopButton");
+        play.type("click runePageButton");
+        play.type("click startBattle");
+        Assert.False(scene.ui.techTreeUI.activeSelf);
+        Assert.False(scene.ui.shopPanel.activeSelf);
+        Assert.False(scene.ui.runeUI.activeSelf);
+    }
 }
