@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Debuff (atlas negative pool).
+/// Debuff (atlas negative pool): the holder loses its stacks in health each second, and they
+/// halve.
 /// </summary>
 public class Bleed : power
 {
@@ -9,5 +10,8 @@ public class Bleed : power
     {
         id = "Bleed";
         isDebuff = true;
+        fall = 2;
+        healthPerStack = -1;
+        perAttack = 0.5f;
     }
 }

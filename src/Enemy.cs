@@ -3,8 +3,8 @@ using UnityEngine;
 /// <summary>
 /// An enemy walking in along a row; shots hit it by its "Enemy" collider tag. Its stats on the
 /// prefab are those of its kind at wave 1 and difficulty 1; waveManager scales them when it comes.
-/// It attacks the front line while the front stands, else the runic in its way; one that walks past
-/// the player's side ends the battle.
+/// It attacks the front line while the front stands, else the runic or skeleton in its way, its
+/// powers slowing, stopping or weakening it; one that walks past the player's side ends the battle.
 /// </summary>
 public class Enemy : creature
 {
@@ -57,32 +57,38 @@ public class Enemy : creature
 
     void Update()
     {
-        if (!gameManager.inBattle || currentHealth <= 0)
+        // A stunned enemy (pace 0) neither moves nor attacks.
+        if (!gameManager.inBattle || currentHealth <= 0 || pace() == 0)
         {
             return;
         }
-        attackCooldown -= Time.deltaTime;
+        attackCooldown -= Time.deltaTime * pace();
         battleFront front = gamemanager.theRedLine;
-        // It stops half a tile before the front, or a tile before the runic in its way.
+        // It stops half a tile before the front, or a tile before the runic or puppet in its way.
         bool atFront = front.getEffectivity() && transform.position.x <= front.transform.position.x + tile / 2;
-        runic blocker = atFront ? null : runicInTheWay();
+        creature blocker = atFront ? null : creatureInTheWay();
         if (atFront || blocker != null)
         {
             if (attackCooldown <= 0)
             {
                 attackCooldown = 1 / attackSpeed;
+                float hit = calculateDamageDealt(attack);
                 if (atFront)
                 {
-                    front.getAttacked(attack, row);
+                    front.getAttacked(hit, row);
+                }
+                else if (blocker is runic)
+                {
+                    blocker.loseHealth(playermanager.calculateDamageRunicsTaken(afterArmor(hit, ((runic)blocker).armor)), this);
                 }
                 else
                 {
-                    blocker.loseHealth(playermanager.calculateDamageRunicsTaken(afterArmor(attack, blocker.armor)), this);
+                    blocker.loseHealth(hit, this);
                 }
             }
             return;
         }
-        transform.position += new Vector3(-speed * Time.deltaTime, 0, 0);
+        transform.position += new Vector3(-speed * pace() * Time.deltaTime, 0, 0);
         if (transform.position.x < boardLeft)
         {
             gamemanager.onGameEnd();
@@ -90,19 +96,32 @@ public class Enemy : creature
     }
 
     /// <summary>
-    /// A standing runic on the board, in its row, within a tile ahead of it.
+    /// A standing runic on the board in its row, or a puppet across it, within a tile ahead of it;
+    /// an intangible one is passed by.
     /// </summary>
-    runic runicInTheWay()
+    creature creatureInTheWay()
     {
         foreach (runic r in playermanager.ownedRunics)
         {
-            float ahead = transform.position.x - r.transform.position.x;
-            if (r.getValidity() && r.placedgrid.y == row && ahead > 0 && ahead <= tile)
+            if (r.getValidity() && r.placedgrid.y == row && inTheWay(r))
             {
                 return r;
             }
         }
+        foreach (puppet p in gamemanager.puppetsList)
+        {
+            if (p.currentHealth > 0 && Mathf.Abs(p.transform.position.y - transform.position.y) < tile / 2 && inTheWay(p))
+            {
+                return p;
+            }
+        }
         return null;
+    }
+
+    bool inTheWay(creature c)
+    {
+        float ahead = transform.position.x - c.transform.position.x;
+        return ahead > 0 && ahead <= tile && !c.hasPower("intangible");
     }
 
     /// <summary>
@@ -127,15 +146,10 @@ public class Enemy : creature
         transform.position = new Vector3(Mathf.Min(p.x + strength * tile / 10, waveManager.spawnX), p.y, p.z);
     }
 
-    public void endOfSecond()
-    {
-
-    }
-
     /// <summary>
     /// isPercentage marks amount as a percentage of its health (attackmodifier.percentageDamage),
-    /// which armor does not reduce; otherwise armor does. The damage dealt counts for the player's
-    /// damage per second; at no health left it is taken down.
+    /// which armor does not reduce; otherwise armor does. The source's skills and powers change
+    /// the hit first (calculateDamageDealt).
     /// </summary>
     public void takeDamage(float amount, runic source, bool isPercentage = false, bool isCritical = false)
     {
@@ -143,23 +157,29 @@ public class Enemy : creature
         {
             return;
         }
-        float dealt = Mathf.Min(isPercentage ? health * amount / 100 : afterArmor(amount, armor), currentHealth);
-        currentHealth -= dealt;
-        playermanager.OnDamageDealt(dealt);
-        showHealth();
-        if (currentHealth <= 0)
+        if (source != null)
         {
-            takenDown();
+            amount = source.calculateDamageDealt(amount);
         }
+        loseHealth(isPercentage ? health * amount / 100 : afterArmor(amount, armor), source);
+    }
+
+    /// <summary>
+    /// The health it loses counts for the player's damage per second.
+    /// </summary>
+    public override float loseHealth(float amount, creature source = null)
+    {
+        float lost = base.loseHealth(amount, source);
+        playermanager.OnDamageDealt(lost);
+        return lost;
     }
 
     /// <summary>
     /// Cash and souls through the reward multipliers, maybe a spoil, then score, XP and the boss
-    /// rewards through gameManager.onTakeDown.
+    /// rewards through gameManager.onTakeDown; the runic that took it down hears of it.
     /// </summary>
-    void takenDown()
+    protected override void die(creature killer)
     {
-        gamemanager.enemiesList.Remove(this);
         gamemanager.giveCash(gamemanager.getRewardMultiplier(cashReward * rewardMult, true));
         gamemanager.giveSoul(gamemanager.getRewardMultiplier(soulReward * rewardMult));
         if (gamemanager.decideIfHasSpoil())
@@ -167,7 +187,20 @@ public class Enemy : creature
             gamemanager.gainSpoil(1);
         }
         gamemanager.onTakeDown(isBoss, wave);
+        if (killer is runic)
+        {
+            ((runic)killer).onTakeDown();
+        }
         Destroy(gameObject);
+    }
+
+    /// <summary>
+    /// It leaves the enemies list as it goes, at the end of the frame, so a list being walked
+    /// (the per-second effects) is not changed under the walk.
+    /// </summary>
+    void OnDestroy()
+    {
+        gamemanager.enemiesList.Remove(this);
     }
 
     /// <summary>

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Debuff (atlas negative pool).
+/// Debuff (atlas negative pool): half the holder's hits miss; blindImmune is its mirror.
 /// </summary>
 public class blinded : power
 {
@@ -9,5 +9,15 @@ public class blinded : power
     {
         id = "blinded";
         isDebuff = true;
+    }
+
+    public override float damageDealt(float damage)
+    {
+        return Random.Range(0f, 1f) < 0.5f ? 0 : damage;
+    }
+
+    public override power mirror()
+    {
+        return mirrorAs<blindImmune>();
     }
 }

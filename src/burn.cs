@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Debuff (atlas negative pool); shots check it as "Burn".
+/// Debuff (atlas negative pool); shots check it as "Burn". The holder loses its stacks in health
+/// each second, and they halve.
 /// </summary>
 public class burn : power
 {
@@ -9,5 +10,8 @@ public class burn : power
     {
         id = "Burn";
         isDebuff = true;
+        fall = 2;
+        healthPerStack = -1;
+        perAttack = 0.5f;
     }
 }

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Power SealedSun gathers on its owner during an enchant; id "Enchant".
+/// Power SealedSun gathers on its owner during an enchant; id "Enchant". It lasts until the skill
+/// removes it.
 /// </summary>
 public class enchant : power
 {
@@ -13,5 +14,17 @@ public class enchant : power
     void Awake()
     {
         id = "Enchant";
+        fall = 0;
+    }
+
+    /// <summary>
+    /// Fractions gathered add up to whole stacks.
+    /// </summary>
+    public override void merge(power more)
+    {
+        base.merge(more);
+        remainder += ((enchant)more).remainder;
+        stacks += Mathf.FloorToInt(remainder);
+        remainder -= Mathf.FloorToInt(remainder);
     }
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Debuff (atlas negative pool).
+/// Debuff (atlas negative pool): the holder's hits do no harm.
 /// </summary>
 public class enslave : power
 {
@@ -9,5 +9,10 @@ public class enslave : power
     {
         id = "enslave";
         isDebuff = true;
+    }
+
+    public override float damageDealt(float damage)
+    {
+        return 0;
     }
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Debuff (atlas negative pool).
+/// Debuff (atlas negative pool): the holder moves and attacks at half speed.
 /// </summary>
 public class freeze : power
 {
@@ -9,5 +9,10 @@ public class freeze : power
     {
         id = "freeze";
         isDebuff = true;
+    }
+
+    public override float pace()
+    {
+        return 0.5f;
     }
 }

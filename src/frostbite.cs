@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Debuff (atlas negative pool).
+/// Debuff (atlas negative pool): the holder loses its stacks in health each second, and they
+/// halve.
 /// </summary>
 public class frostbite : power
 {
@@ -9,5 +10,8 @@ public class frostbite : power
     {
         id = "frostbite";
         isDebuff = true;
+        fall = 2;
+        healthPerStack = -1;
+        perAttack = 0.5f;
     }
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Debuff (atlas negative pool).
+/// Debuff (atlas negative pool): the holder takes 1% more damage per stack.
 /// </summary>
 public class overcast : power
 {
@@ -9,5 +9,10 @@ public class overcast : power
     {
         id = "overcast";
         isDebuff = true;
+    }
+
+    public override float damageTaken(float damage, creature holder, creature attacker)
+    {
+        return damage * (1 + stacks / 100f);
     }
 }

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Debuff (atlas negative pool).
+/// Debuff (atlas negative pool): the holder loses its stacks in health each second, and they
+/// halve; regen is its mirror.
 /// </summary>
 public class poison : power
 {
@@ -9,5 +10,13 @@ public class poison : power
     {
         id = "poison";
         isDebuff = true;
+        fall = 2;
+        healthPerStack = -1;
+        perAttack = 0.5f;
+    }
+
+    public override power mirror()
+    {
+        return mirrorAs<regen>();
     }
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using TMPro;
 using UnityEngine;
 
 /// <summary>
@@ -47,6 +48,12 @@ public class runic : creature
     /// The mana the runic has when a wave starts, from the mana bonuses (tech tree, kinds).
     /// </summary>
     public float startingMana = 0;
+    /// <summary>
+    /// Gained by its attacks (manaPerAttack) and regenMana; when it reaches maxMana the runic casts
+    /// its skill instead of its next attack.
+    /// </summary>
+    public float mana = 0;
+    public const float manaPerAttack = 10;
     public float xp = 0;
     public skill inherentSkill;
     public abstractEquipment equipped1;
@@ -57,7 +64,15 @@ public class runic : creature
     public targetlessBullet targetlessBulletPrefab;
     public healBullet healBulletPrefab;
     public damageHitBox hitBoxPrefab;
+    /// <summary>
+    /// The floating text of generateAnimatedText.
+    /// </summary>
+    public TextMeshProUGUI animatedTextPrefab;
 
+    /// <summary>
+    /// When the element vitality last faded; the first runic's endOfSecond in a second fades it.
+    /// </summary>
+    static float vitalityFadedAt = -1;
     private runicsAtlas theAtlas;
     private bool gridEffectsApplied = false;
     private float attackCooldown = 0;
@@ -91,12 +106,14 @@ public class runic : creature
         }
         resetBaseStats();
         currentHealth = health;
+        mana = startingMana;
         showHealth();
     }
 
     /// <summary>
-    /// Its health bar shows while it is on a board tile; standing there in battle it shoots the
-    /// nearest enemy in range at its attack speed.
+    /// Its health bar shows while it is on a board tile; standing there in battle it attacks at its
+    /// attack speed while an enemy is in range, or casts its skill instead when its mana is full
+    /// (and the skill is available and not enchanting already).
     /// </summary>
     void Update()
     {
@@ -105,18 +122,42 @@ public class runic : creature
         {
             healthBar.gameObject.SetActive(placedgrid != null && placedgrid.isValidGrid);
         }
-        attackCooldown -= Time.deltaTime;
-        if (getValidity() && attackCooldown <= 0 && attackAction(attack, getAttackModifier(), null, true, false, false, inherentSkill != null ? inherentSkill.getBulletEffect() : null))
+        attackCooldown -= Time.deltaTime * pace();
+        if (!getValidity() || attackCooldown > 0 || pace() == 0 || nearestEnemy(actualRange) == null)
         {
-            attackCooldown = 1 / attackSpeed;
+            return;
         }
+        attackCooldown = 1 / attackSpeed;
+        if (maxMana > 0 && mana >= maxMana && inherentSkill != null && !inherentSkill.isEnchanting && inherentSkill.getAvalibility())
+        {
+            mana = 0;
+            inherentSkill.activate();
+        }
+        else
+        {
+            attackAction(attack, getAttackModifier(), null, true, false, false, inherentSkill != null ? inherentSkill.getBulletEffect() : null);
+        }
+        // A cast takes an attack's place and brings its mana too, which an enchant it began takes
+        // (so SealedSun's enchant always holds Enchant).
+        regenMana(manaPerAttack);
     }
 
-    public void endOfSecond()
+    /// <summary>
+    /// Its powers, its skills' per-second effects, and the element vitality fades (once a second
+    /// for all runics).
+    /// </summary>
+    public override void endOfSecond()
     {
+        base.endOfSecond();
         foreach (skill s in skills())
         {
             s.triggerEndOfSec();
+        }
+        if (Time.time - vitalityFadedAt >= 0.5f)
+        {
+            vitalityFadedAt = Time.time;
+            playerManager player = findPlayer();
+            player.setElementVitality(player.elementVitality * player.calculateElementVitalityDecayAmount());
         }
     }
 
@@ -130,6 +171,7 @@ public class runic : creature
             s.triggerEndOfWave();
         }
         currentHealth = health;
+        mana = startingMana;
         showHealth();
     }
 
@@ -144,7 +186,7 @@ public class runic : creature
     /// <summary>
     /// Its own skill and its equipment's, where it has them.
     /// </summary>
-    private List<skill> skills()
+    public List<skill> skills()
     {
         List<skill> list = new List<skill>();
         if (inherentSkill != null)
@@ -158,49 +200,106 @@ public class runic : creature
         return list;
     }
 
-    public attackmodifier getAttackModifier()
+    public void onTakeDown()
     {
-        return new attackmodifier();
+        foreach (skill s in skills())
+        {
+            s.onTakeDown();
+        }
     }
 
     /// <summary>
-    /// target null lets the runic choose one. The flag meanings are read from the callers:
-    /// skill strikes pass (true, false, false), spawn reactions (false, true, false) and the heal
-    /// shot of Grace (true, false, true). Returns whether an attack was made.
+    /// A fresh modifier for one attack: the crit chance and factor (in percent, from a factor of
+    /// 150) of its kinds, its skills' grantee slots, then their edits (powers they add...).
     /// </summary>
-    public bool attackAction(float damage, attackmodifier modifier, GameObject target, bool isMainAttack, bool ignoreOthers, bool isHealing, bulletEffect effect = null, int variant = 0)
+    public attackmodifier getAttackModifier()
     {
+        attackmodifier m = new attackmodifier();
+        playerManager player = findPlayer();
+        if (getData() != null)
+        {
+            m.specialAttackChance = player.calcSpecialAttackChance(m.specialAttackChance, getKinds());
+            m.specialAttackFactor[0] = 150;
+            m.specialAttackFactor = player.calcSpecialAttackFactor(m.specialAttackFactor, getKinds());
+        }
+        foreach (skill s in skills())
+        {
+            float[] bonus = s.getAttackGranteeBonus();
+            for (int i = 0; i < bonus.Length; i++)
+            {
+                m.specialAttackGrantee[i] += bonus[i];
+            }
+            m = s.editModifier(m);
+        }
+        return m;
+    }
+
+    /// <summary>
+    /// One shot (each shot gets its own copy of modifier). target null lets the runic choose: the
+    /// nearest enemy within range for an attack (isAttack), anywhere otherwise, as for the
+    /// reactions to an enemy that comes in (which also pass ignoreOthers: the shot hits only its
+    /// target). An attack also brings down from above as many extra strikes at its target as
+    /// grantee slot 3 says (Befall). A healing shot (Grace) goes to the friendly creature with
+    /// the least share of its health instead. variant (RageFire passes 0) changes nothing.
+    /// Returns whether a shot was fired.
+    /// </summary>
+    public bool attackAction(float damage, attackmodifier modifier, GameObject target, bool isAttack, bool ignoreOthers, bool isHealing, bulletEffect effect = null, int variant = 0)
+    {
+        if (isHealing)
+        {
+            creature friend = mostHurtFriend();
+            if (friend == null)
+            {
+                return false;
+            }
+            healBullet h = Instantiate(healBulletPrefab, transform.position, Quaternion.identity);
+            h.target = friend.gameObject;
+            h.source = this;
+            h.damage = damage;
+            h.ignoreOthers = true;
+            h.setAttackModifier(modifier.makecopy());
+            h.setBulletEffect(effect);
+            return true;
+        }
         if (target == null)
         {
-            Enemy nearest = nearestEnemyInRange();
+            Enemy nearest = nearestEnemy(isAttack ? actualRange : float.MaxValue);
             target = nearest == null ? null : nearest.gameObject;
         }
-        // A heal shot is not an attack on an enemy.
-        if (target == null || isHealing)
+        if (target == null)
         {
             return false;
         }
+        shoot(damage, modifier, target, ignoreOthers, effect);
+        for (int i = 0; isAttack && i < modifier.specialAttackGrantee[3]; i++)
+        {
+            shoot(damage, modifier, target, true, new bulletEffect(Color.white, 10, null, bulletMoveType.projectile));
+        }
+        return true;
+    }
+
+    void shoot(float damage, attackmodifier modifier, GameObject target, bool ignoreOthers, bulletEffect effect)
+    {
         bullet b = Instantiate(bulletPrefab, transform.position, Quaternion.identity);
         b.target = target;
         b.source = this;
         b.damage = damage;
         b.ignoreOthers = ignoreOthers;
-        b.setAttackModifier(modifier);
+        b.setAttackModifier(modifier.makecopy());
         b.setBulletEffect(effect);
-        return true;
     }
 
     /// <summary>
-    /// The nearest enemy within actualRange, or null.
+    /// The nearest living enemy within the distance, or null.
     /// </summary>
-    public Enemy nearestEnemyInRange()
+    public Enemy nearestEnemy(float within)
     {
         Enemy nearest = null;
-        float best = actualRange;
+        float best = within;
         foreach (Enemy e in gamemanager.enemiesList)
         {
             float d = utils.distanceFrom(transform.position, e.transform.position);
-            if (d <= best)
+            if (d <= best && e.currentHealth > 0)
             {
                 best = d;
                 nearest = e;
@@ -209,66 +308,148 @@ public class runic : creature
         return nearest;
     }
 
-    public void doMultiAttack(float damage, attackmodifier modifier, int count, int maxTargets, bool isMainAttack, bool distinctTargets, bulletEffect effect)
+    /// <summary>
+    /// Of its owner's standing runics and the puppets, the one with the least share of its health.
+    /// </summary>
+    creature mostHurtFriend()
     {
-
+        List<creature> friends = new List<creature>();
+        foreach (runic r in findPlayer().ownedRunics)
+        {
+            if (r.placedgrid != null && r.placedgrid.isValidGrid)
+            {
+                friends.Add(r);
+            }
+        }
+        foreach (puppet p in gamemanager.puppetsList)
+        {
+            friends.Add(p);
+        }
+        creature most = null;
+        foreach (creature c in friends)
+        {
+            if (most == null || c.currentHealth / c.health < most.currentHealth / most.health)
+            {
+                most = c;
+            }
+        }
+        return most;
     }
 
     /// <summary>
-    /// angle is in radians.
+    /// count strikes, each at a random enemy within range of it (999: anywhere), each an
+    /// attackAction with the flags passed on.
+    /// </summary>
+    public void doMultiAttack(float damage, attackmodifier modifier, int count, float range, bool isAttack, bool ignoreOthers, bulletEffect effect)
+    {
+        for (int i = 0; i < count; i++)
+        {
+            List<Enemy> picked = gamemanager.pickRandomEnemies(1, transform.position, range, null);
+            if (picked.Count > 0)
+            {
+                attackAction(damage, modifier, picked[0].gameObject, isAttack, ignoreOthers, false, effect);
+            }
+        }
+    }
+
+    /// <summary>
+    /// A shot with no target flying at angle (radians, 0 = to the right, where enemies come from)
+    /// at speed (an effect's own speed wins, as in abstractBullet.Start); a piercing one goes on
+    /// through the enemies it hits.
     /// </summary>
     public void targetlessAttack(float damage, float speed, float angle, attackmodifier modifier, bool canPierce, bulletEffect effect = null)
     {
-
+        targetlessBullet b = Instantiate(targetlessBulletPrefab, transform.position, Quaternion.identity);
+        b.source = this;
+        b.damage = damage;
+        b.defaultSpeed = speed;
+        b.angle = angle;
+        b.canPierce = canPierce;
+        b.setAttackModifier(modifier.makecopy());
+        b.setBulletEffect(effect);
     }
 
+    /// <summary>
+    /// An area of the given range (as the explosion slot counts it) at offset from the runic that
+    /// hits every enemy in it once.
+    /// </summary>
     public void hitboxAttack(float damage, Vector3 offset, float range, attackmodifier modifier)
     {
-
+        damageHitBox box = Instantiate(hitBoxPrefab, transform.position + offset, Quaternion.identity);
+        box.source = this;
+        box.damage = damage;
+        box.range = range;
+        box.setAttackModifier(modifier.makecopy());
     }
 
     /// <summary>
-    /// At no health left it stands down (getValidity) until healed or the wave ends.
+    /// A hit (from a source) goes through its skills' calculateDamageTaken first; a cost it pays
+    /// (no source) does not. At no health left it stands down (getValidity) until healed or the
+    /// wave ends.
     /// </summary>
-    public void loseHealth(float amount, creature source = null)
+    public override float loseHealth(float amount, creature source = null)
     {
-        currentHealth = Mathf.Max(0, currentHealth - amount);
-        showHealth();
-    }
-
-    public void regenMana(float amount)
-    {
-
-    }
-
-    public power findPowerByStr(string id)
-    {
-        foreach (power p in powers)
+        if (source != null && currentHealth > 0)
         {
-            if (p.id == id)
+            foreach (skill s in skills())
             {
-                return p;
+                amount = s.calculateDamageTaken(amount);
             }
         }
-        return null;
+        return base.loseHealth(amount, source);
     }
 
-    public void removePowerByStr(string id)
+    /// <summary>
+    /// Its skills' calculateDamageDealt, then its powers'.
+    /// </summary>
+    public override float calculateDamageDealt(float damage)
     {
-        power p = findPowerByStr(id);
-        while (p != null)
+        foreach (skill s in skills())
         {
-            powers.Remove(p);
-            p = findPowerByStr(id);
+            damage = s.calculateDamageDealt(damage);
+        }
+        return base.calculateDamageDealt(damage);
+    }
+
+    /// <summary>
+    /// Up to overHealMax times its health (the Priest kind raises it above 1); its skills hear of
+    /// it (onHealed).
+    /// </summary>
+    public override void heal(float amount)
+    {
+        currentHealth = Mathf.Max(currentHealth, Mathf.Min(health * findPlayer().overHealMax, currentHealth + amount));
+        showHealth();
+        foreach (skill s in skills())
+        {
+            s.onHealed(amount);
         }
     }
 
     /// <summary>
-    /// Compared with Elemental.vitalityBuffThresholds.
+    /// Mana up to maxMana (a runic without mana gains none); while its skill enchants, the mana
+    /// goes into the enchant instead (skill.furtherEnchant, one per attack's worth).
+    /// </summary>
+    public void regenMana(float amount)
+    {
+        if (maxMana <= 0)
+        {
+            return;
+        }
+        if (inherentSkill != null && inherentSkill.isEnchanting)
+        {
+            inherentSkill.furtherEnchant(amount / manaPerAttack);
+            return;
+        }
+        mana = Mathf.Min(maxMana, mana + amount);
+    }
+
+    /// <summary>
+    /// The element vitality (playerManager.elementVitality), compared with
+    /// Elemental.vitalityBuffThresholds.
     /// </summary>
     public float getSkillBoost()
     {
-        return 0;
+        return findPlayer().elementVitality;
     }
 
     /// <summary>
@@ -392,9 +573,25 @@ public class runic : creature
 
     }
 
+    /// <summary>
+    /// A text above it that rises for stayTime seconds and goes.
+    /// </summary>
     public void generateAnimatedText(string prefix, string content, string postfix, Color color, float stayTime)
     {
+        TextMeshProUGUI t = Instantiate(animatedTextPrefab, transform.position + new Vector3(0, 1.5f, -1), Quaternion.identity);
+        t.text = prefix + content + postfix;
+        t.color = color;
+        StartCoroutine(rise(t.transform, stayTime));
+        Destroy(t.gameObject, stayTime);
+    }
 
+    System.Collections.IEnumerator rise(Transform t, float stayTime)
+    {
+        while (t != null)
+        {
+            t.position += new Vector3(0, Time.deltaTime / stayTime, 0);
+            yield return null;
+        }
     }
 
     /// <summary>
@@ -628,5 +825,6 @@ public class runic : creature
         inherentSkill.Owner = this;
         inherentSkill.Init();
         inherentSkill.setLevel(star);
+        inherentSkill.onApplyedToRunic();
     }
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Debuff (atlas negative pool).
+/// Debuff (atlas negative pool): the holder neither moves nor attacks.
 /// </summary>
 public class stun : power
 {
@@ -9,5 +9,10 @@ public class stun : power
     {
         id = "stun";
         isDebuff = true;
+    }
+
+    public override float pace()
+    {
+        return 0;
     }
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Debuff (atlas negative pool).
+/// Debuff (atlas negative pool): the holder takes 50% more damage; armor is its mirror.
 /// </summary>
 public class vulnerable : power
 {
@@ -9,5 +9,15 @@ public class vulnerable : power
     {
         id = "vulnerable";
         isDebuff = true;
+    }
+
+    public override float damageTaken(float damage, creature holder, creature attacker)
+    {
+        return damage * 1.5f;
+    }
+
+    public override power mirror()
+    {
+        return mirrorAs<armor>();
     }
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Debuff (atlas negative pool).
+/// Debuff (atlas negative pool): the holder deals 25% less; focus is its mirror.
 /// </summary>
 public class weak : power
 {
@@ -9,5 +9,15 @@ public class weak : power
     {
         id = "weak";
         isDebuff = true;
+    }
+
+    public override float damageDealt(float damage)
+    {
+        return damage * 0.75f;
+    }
+
+    public override power mirror()
+    {
+        return mirrorAs<focus>();
     }
 }

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Waves and enemies: the front line, the enemy prefabs, the shots runics fire, health bars, the
-/// wave's texts in battle and the end panel.
+/// texts rising over runics, the summoned skeleton, the wave's texts in battle and the end panel.
 /// </summary>
 public static partial class scene
 {
@@ -80,6 +80,17 @@ public static partial class scene
         gm.runic.healBulletPrefab = hb;
         gm.runic.hitBoxPrefab = hitBox;
         gm.runic.healthBar = healthBar(gm.runic.transform);
+        gm.runic.animatedTextPrefab = Host.CreatePrefab("animatedText").AddComponent<TextMeshProUGUI>();
+
+        // The skeleton SummonSkeleton raises: a friendly creature with a health bar.
+        GameObject skeleton = Host.CreatePrefab("skeleton");
+        skeleton.tag = "FriendlyCreature";
+        skeleton.AddComponent<Collider>().size = new Vector3(2, 2, 1);
+        puppet p = skeleton.AddComponent<puppet>();
+        p.iconImage = Host.Create("image", skeleton.transform);
+        p.puppetSprite = p.iconImage.AddComponent<SpriteRenderer>();
+        p.healthBar = healthBar(skeleton.transform);
+        ((SummonSkeleton)Resources.Load<skill>("skillsPrefab/SummonSkeleton")).puppet = skeleton;
 
         // The end of a battle: the score, the wave reached and the spoils revealed one by one.
         Transform end = panel("endPanel", null, false).transform;
