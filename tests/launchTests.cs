@@ -1,6 +1,6 @@
 using Xunit;
 
-public class menuTests
+public class launchTests
 {
     [Fact]
     public void launchShowsTheSavedResources()
