@@ -1812,7 +1812,7 @@ public class playerManager : MonoBehaviour
 
     public void disCard(bool manual, cardManager card)
     {
-        discardpile.Add(card.carddata);
+        if (handCardEntities.GetAll().Contains(card)) discardpile.Add(card.carddata);
 
         hand.Remove(card.carddata);
         handCardEntities.Remove(card);

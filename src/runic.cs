@@ -131,7 +131,13 @@ public class runic : creature
         if (maxMana > 0 && mana >= maxMana && inherentSkill != null && !inherentSkill.isEnchanting && inherentSkill.getAvalibility())
         {
             mana = 0;
-            inherentSkill.activate();
+            foreach (skill s in skills())
+            {
+                if (!s.isEnchanting && s.getAvalibility())
+                {
+                    s.activate();
+                }
+            }
         }
         else
         {
@@ -568,9 +574,23 @@ public class runic : creature
         resetStarsByStar();
     }
 
+    /// <summary>
+    /// Crafted alone: it becomes an equipment carrying its skill at its star, made at position (the
+    /// result slot, which it takes when free), and leaves the board and the owned runics.
+    /// </summary>
     public void sacrificeToEquipment(Vector3 position)
     {
-
+        abstractEquipment e = Instantiate(findPlayer().knapsackpanel.equipment, new Vector3(position.x, position.y, -.2f), Quaternion.identity).GetComponent<abstractEquipment>();
+        e.applyEquipmentData(new equipmentData(runicdata.skillName, runicdata.skillName, true, star, tier));
+        foreach (baseGrid g in gamemanager.specialGrids)
+        {
+            if (g.placedObject == null && g.isOnGrid(position))
+            {
+                g.acceptObject(e);
+                break;
+            }
+        }
+        remove();
     }
 
     /// <summary>
@@ -634,18 +654,24 @@ public class runic : creature
     public override void applyGridAffects(int magnitude)
     {
         base.applyGridAffects(magnitude);
-        if (inherentSkill == null || placedgrid == null)
+        if (placedgrid == null)
         {
             return;
         }
         if (magnitude > 0 && !gridEffectsApplied)
         {
-            inherentSkill.applyGridEffects(1);
+            foreach (skill s in skills())
+            {
+                s.applyGridEffects(1);
+            }
             gridEffectsApplied = true;
         }
         else if (magnitude < 0 && gridEffectsApplied)
         {
-            inherentSkill.applyGridEffects(-1);
+            foreach (skill s in skills())
+            {
+                s.applyGridEffects(-1);
+            }
             gridEffectsApplied = false;
         }
     }

@@ -266,12 +266,12 @@ public class uiManager : MonoBehaviour
     /// </summary>
     public void backpackActivate()
     {
-
+        bpSwitch.isOn = !bpSwitch.isOn;
     }
 
     public void inGameWSActivate()
     {
-
+        wsSwitch.isOn = !wsSwitch.isOn;
     }
 
     public TextMeshProUGUI enemyLine;
@@ -452,7 +452,7 @@ public class uiManager : MonoBehaviour
 
     public void flickerCraftText(playerManager player)
     {
-
+        StartCoroutine(flicker(craftText));
     }
 
     // ---------
@@ -544,7 +544,7 @@ public class uiManager : MonoBehaviour
 
     public void updateCraftAvaliable(playerManager player)
     {
-
+        craftText.text = runicsAtlas.UITextAtlas[39] + " " + player.craftingAvaliable;
     }
 
     /// <summary>

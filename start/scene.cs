@@ -59,6 +59,7 @@ public static partial class scene
         cards();
         abilities();
         menus();
+        crafting();
 
         Host.SceneLoading = false;
     }
@@ -104,6 +105,7 @@ public static partial class scene
     static partial void cards();
     static partial void abilities();
     static partial void menus();
+    static partial void crafting();
 
     /// <summary>
     /// Resources.Load paths: the icon prefab and one prefab per skill class under its class name.
