@@ -52,9 +52,6 @@ public class itemPanel : MonoBehaviour
 
     public void removeAllItems()
     {
-        for (int i = 0; i < transform.childCount; i++)
-        {
-            Destroy(transform.GetChild(i).gameObject);
-        }
+        utils.destroyChildren(transform);
     }
 }

@@ -468,31 +468,21 @@ public class runic : creature
 
     public List<abstractKind> getRunicClass()
     {
-        List<abstractKind> kindLists = new List<abstractKind>();
-        if (getData() == null)
-        {
-            return kindLists;
-        }
-        foreach (string s in runicdata.runicClass)
-        {
-            // An unknown kind name is left out.
-            abstractKind k = (abstractKind)theAtlas.kindsAtlas[s];
-            if (k != null)
-            {
-                kindLists.Add(k);
-            }
-        }
-        return kindLists;
+        return getData() == null ? new List<abstractKind>() : kindsOf(runicdata.runicClass);
     }
 
     public List<abstractKind> getRunicRace()
     {
+        return getData() == null ? new List<abstractKind>() : kindsOf(runicdata.runicRace);
+    }
+
+    /// <summary>
+    /// The atlas kinds of the names; an unknown kind name is left out.
+    /// </summary>
+    List<abstractKind> kindsOf(string[] names)
+    {
         List<abstractKind> kindLists = new List<abstractKind>();
-        if (getData() == null)
-        {
-            return kindLists;
-        }
-        foreach (string s in runicdata.runicRace)
+        foreach (string s in names)
         {
             abstractKind k = (abstractKind)theAtlas.kindsAtlas[s];
             if (k != null)
@@ -514,14 +504,7 @@ public class runic : creature
             return;
         }
         xp += other.xp * ratio;
-        other.unselect();
-        if (other.placedgrid != null)
-        {
-            other.placedgrid.loseObject(other);
-            other.placedgrid = null;
-        }
-        findPlayer().ownedRunics.Remove(other);
-        Destroy(other.gameObject);
+        other.remove();
     }
 
     /// <summary>
@@ -696,12 +679,8 @@ public class runic : creature
         // attack, armor, health, range, attack speed
         float[] bonus = new float[5];
         float[] mult = { 1f, 1f, 1f, 1f, 1f };
-        foreach (skill s in new skill[] { inherentSkill, equipped1 != null ? equipped1.appliedSkill : null })
+        foreach (skill s in skills())
         {
-            if (s == null)
-            {
-                continue;
-            }
             bonus[0] += s.getAttackBonus();
             bonus[1] += s.getArmorBonus();
             bonus[2] += s.getHealthBonus();

@@ -289,10 +289,7 @@ public class uiManager : MonoBehaviour
         {
             return;
         }
-        for (int i = 0; i < enemyInfoPanel.transform.childCount; i++)
-        {
-            Destroy(enemyInfoPanel.transform.GetChild(i).gameObject);
-        }
+        utils.destroyChildren(enemyInfoPanel.transform);
         TextMeshProUGUI title = Instantiate(enemyLine, enemyInfoPanel.transform);
         title.gameObject.name = "enemiesTitle";
         title.text = runicsAtlas.UITextAtlas[34];
@@ -335,10 +332,7 @@ public class uiManager : MonoBehaviour
     public void updateKindsDisplayer(List<abstractKind> kinds)
     {
         // One line per kind on the board: its name, how many different runics count, its level.
-        for (int i = 0; i < kindsPanel.transform.childCount; i++)
-        {
-            Destroy(kindsPanel.transform.GetChild(i).gameObject);
-        }
+        utils.destroyChildren(kindsPanel.transform);
         runicsAtlas atlas = GameObject.Find("atlasManager").GetComponent<runicsAtlas>();
         foreach (abstractKind k in kinds)
         {
@@ -355,10 +349,7 @@ public class uiManager : MonoBehaviour
     {
         // One entry per owned ability: its name, level and, for an active one, the seconds left
         // before it can be cast; clicking the entry casts it.
-        for (int i = 0; i < abilitiesPanel.transform.childCount; i++)
-        {
-            Destroy(abilitiesPanel.transform.GetChild(i).gameObject);
-        }
+        utils.destroyChildren(abilitiesPanel.transform);
         foreach (abstractAbility a in abilities)
         {
             if (a.skillLevel <= 0)
@@ -566,7 +557,7 @@ public class uiManager : MonoBehaviour
         updateSpoilsInfo(player);
         if (counter != null)
         {
-            counter.text = runicsAtlas.UITextAtlas[15] + " " + player.numSpoils;
+            counter.text = spoilsText.text;
         }
         if (continueButton != null)
         {

@@ -168,6 +168,17 @@ public static class utils
     }
 
     /// <summary>
+    /// Destroys every child of parent (at the end of the frame, as Destroy does).
+    /// </summary>
+    public static void destroyChildren(Transform parent)
+    {
+        for (int i = 0; i < parent.childCount; i++)
+        {
+            UnityEngine.Object.Destroy(parent.GetChild(i).gameObject);
+        }
+    }
+
+    /// <summary>
     /// Up to count elements of source at distinct places, in random order; source is left as it
     /// is.
     /// </summary>
