@@ -136,19 +136,30 @@ public static class commands
 
     /// <summary>
     /// The active object of that name the player can act on, the last made first (a fresh card
-    /// before its template).
+    /// before its template); failing that, the last text showing exactly that (a hand card by the
+    /// runic it plays), whose events reach the element that holds it.
     /// </summary>
     static GameObject find(string name)
     {
         GameObject found = null;
+        GameObject showing = null;
         foreach (GameObject go in Host.Objects)
         {
-            if (go.name == name && go.activeInHierarchy)
+            if (!go.activeInHierarchy)
+            {
+                continue;
+            }
+            if (go.name == name)
             {
                 found = go;
             }
+            TextMeshProUGUI t = go.GetComponent<TextMeshProUGUI>();
+            if (t != null && t.text == name)
+            {
+                showing = go;
+            }
         }
-        return found;
+        return found ?? showing;
     }
 
     static string changes()

@@ -128,7 +128,9 @@ public class cardsTests
         Assert.Null(runicAt(-12.25f, 0));
         Assert.Equal("handCount: 3", play.shown("handCount"));
         scene.pm.setCash(20);
-        play.type("uidrag card(Clone) -12.25 0");
+        string chosen = scene.pm.hand.GetAll()[0].id;
+        play.type("uidrag " + ((description)scene.atlas.runicTextAtlas[chosen]).name + " -12.25 0");
+        Assert.Equal(chosen, runicAt(-12.25f, 0).runicID);
         Assert.True(scene.pm.ownedRunics.Contains(runicAt(-12.25f, 0)));
         Assert.Equal("cashText: $ 16", play.shown("cashText"));
 
