@@ -162,22 +162,26 @@ public static class commands
         return found ?? showing;
     }
 
+    /// <summary>
+    /// The lines gone ("- ") and new ("+ ") since the last screen; a line shown twice (two like
+    /// cards) counts twice.
+    /// </summary>
     static string changes()
     {
         List<string> now = screen();
         List<string> lines = new List<string>();
-        HashSet<string> before = new HashSet<string>(shown);
-        HashSet<string> after = new HashSet<string>(now);
+        List<string> left = new List<string>(now);
         foreach (string s in shown)
         {
-            if (!after.Contains(s))
+            if (!left.Remove(s))
             {
                 lines.Add("- " + s);
             }
         }
+        List<string> gone = new List<string>(shown);
         foreach (string s in now)
         {
-            if (!before.Contains(s))
+            if (!gone.Remove(s))
             {
                 lines.Add("+ " + s);
             }
