@@ -200,8 +200,9 @@ public class placeableObject : MonoBehaviour
                 if (thisDis < minDis)
                 {
                     // An occupied slot is eligible only when the mouse actually moved and the
-                    // cursor is over that slot.
-                    if ((g.placedObject==null) || (dragged && g.isOnGrid(mouseVector)))
+                    // cursor is over that slot. A free one only for a piece that left a board
+                    // tile, or while the population has room.
+                    if ((g.placedObject==null) ? (leftGridValidity || playermanager.hasSparePopulation()) : (dragged && g.isOnGrid(mouseVector)))
                     {
                         minDis = thisDis;
                         target = g;
@@ -252,6 +253,7 @@ public class placeableObject : MonoBehaviour
         dragged = false;
         forceDragging = false;
         forceShift = false;
+        leftGridValidity = false;
         // Drop the piece back from the dragging depth to its resting depth.
         transform.position = new Vector3(transform.position.x, transform.position.y, -.2f);
 

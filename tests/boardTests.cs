@@ -104,6 +104,30 @@ public class boardTests
     }
 
     [Fact]
+    public void aFullBoardSendsFurtherRunicsToTheBenchUntilTheLevelRises()
+    {
+        battle("Ghoul", "Acolyte", "Serpant", "Cultist");
+        play.type("drag -15.75 -16 -15.75 -7");
+        play.type("drag -12.25 -16 -12.25 -7");
+        play.type("drag -8.75 13 -8.75 -7");
+        play.type("drag -5.25 13 -5.25 -7");
+        play.type("drag -1.75 13 -1.75 -7");
+        Assert.Equal("Serpant", at(-1.75f, -16).runicID);
+        play.type("drag -1.75 -16 -15.75 -3.5");
+        Assert.Equal("Serpant", at(-15.75f, -16).runicID);
+        Assert.Equal("populationText: Population 4/4", play.shown("populationText"));
+        play.type("drag -15.75 -7 -15.75 0");
+        Assert.Equal("Hunter", at(-15.75f, 0).runicID);
+        scene.pm.setCash(100);
+        play.type("key f");
+        play.type("key f");
+        play.type("key f");
+        play.type("drag -15.75 -16 -15.75 -3.5");
+        Assert.Equal("Serpant", at(-15.75f, -3.5f).runicID);
+        Assert.Equal("populationText: Population 5/5", play.shown("populationText"));
+    }
+
+    [Fact]
     public void aThirdCopyMergesIntoTheNextStarAndChains()
     {
         battle("Hunter", "Hunter");
