@@ -415,6 +415,7 @@ public class gameManager : MonoBehaviour
         }
 
         foreach(baseGrid x in specialGrids){
+            if(x.placedObject != null) Destroy(x.placedObject.gameObject);
             Destroy(x.gameObject);
         }
 

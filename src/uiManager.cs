@@ -83,6 +83,7 @@ public class uiManager : MonoBehaviour
     public void onGameEnd(playerManager player, int endType)
     {
         battleUI.SetActive(false);
+        closeAllRightPanels();
         activateCall(false);
         endPanel.SetActive(true);
         endTitleText.text = runicsAtlas.UITextAtlas[26];

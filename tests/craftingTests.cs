@@ -104,6 +104,24 @@ public class craftingTests
     }
 
     [Fact]
+    public void theBattleEndTakesTheCraftedRunicAndTheSelectedRunicsPanelWithIt()
+    {
+        battle();
+        slots("Vanguard");
+        play.type("key c");
+        play.type("drag -15.75 -16 -15.75 -7");
+        play.type("rclick -15.75 -7");
+        Assert.NotNull(at<placeableObject>(-28, -4.5f));
+        Assert.NotNull(play.shown("runicName"));
+        play.type("key escape");
+        play.type("click backToMenuButton");
+        play.type("click backToMenu");
+        play.type("click startBattle");
+        Assert.Null(at<placeableObject>(-28, -4.5f));
+        Assert.Null(play.shown("runicName"));
+    }
+
+    [Fact]
     public void twoRunicsDrawTheTierAboveOneOfTheirTiers()
     {
         battle();
