@@ -55,6 +55,10 @@ public class runic : creature
     public float mana = 0;
     public const float manaPerAttack = 10;
     public float xp = 0;
+    /// <summary>
+    /// The experience each skill level beyond its star's takes.
+    /// </summary>
+    public float xpStep = 60;
     public skill inherentSkill;
     public abstractEquipment equipped1;
     /// <summary>
@@ -79,8 +83,8 @@ public class runic : creature
 
     /// <summary>
     /// Takes its data from the atlas by runicID: tier, name, image, and its skill at the level of
-    /// its star. A runic can be placed on a tile before it starts; the skill's grid effects are
-    /// applied now in that case.
+    /// its star and experience. A runic can be placed on a tile before it starts; the skill's grid
+    /// effects are applied now in that case.
     /// </summary>
     void Start()
     {
@@ -165,6 +169,33 @@ public class runic : creature
             playerManager player = findPlayer();
             player.setElementVitality(player.elementVitality * player.calculateElementVitalityDecayAmount());
         }
+        if (placedgrid != null && placedgrid.isValidGrid)
+        {
+            gainXP();
+        }
+    }
+
+    /// <summary>
+    /// A second's experience on a board tile, at the player's rate for its kinds; passing a step
+    /// raises its skill a level.
+    /// </summary>
+    void gainXP()
+    {
+        playerManager player = findPlayer();
+        string[] kinds = getKinds();
+        xp += player.calcRunicXPGained(player.runicUpgradeHaste * (1 + player.getHasteBonus(kinds)), kinds);
+        if (inherentSkill != null && inherentSkill.level < skillLevel())
+        {
+            resetStarsByStar();
+        }
+    }
+
+    /// <summary>
+    /// What its star gives plus a level for each step of experience, four at most.
+    /// </summary>
+    int skillLevel()
+    {
+        return Mathf.Min(Mathf.Max(star, 1) + (int)(xp / xpStep), 4);
     }
 
     /// <summary>
@@ -530,13 +561,13 @@ public class runic : creature
     }
 
     /// <summary>
-    /// Brings the skill to the level of the star (a new skill, since skill.setLevel scales its
-    /// bonuses from what they are), then the stats. Before the runic starts there is no skill
+    /// Brings the skill to the level of the star and experience (a new skill, since skill.setLevel
+    /// scales its bonuses from what they are), then the stats. Before the runic starts there is no skill
     /// yet; Start makes it at the star.
     /// </summary>
     public void resetStarsByStar()
     {
-        if (inherentSkill != null && inherentSkill.level != Mathf.Min(Mathf.Max(star, 1), 4))
+        if (inherentSkill != null && inherentSkill.level != skillLevel())
         {
             bool reapply = gridEffectsApplied;
             applyGridAffects(-1);
@@ -811,7 +842,7 @@ public class runic : creature
 
     /// <summary>
     /// Makes its skill from Resources "skillsPrefab/&lt;skillName&gt;" under this runic, at the level of
-    /// its star, replacing any skill it had. A missing prefab leaves it without a skill.
+    /// its star and experience, replacing any skill it had. A missing prefab leaves it without a skill.
     /// </summary>
     private void loadSkill()
     {
@@ -829,7 +860,7 @@ public class runic : creature
         inherentSkill.skillID = runicdata.skillName;
         inherentSkill.Owner = this;
         inherentSkill.Init();
-        inherentSkill.setLevel(star);
+        inherentSkill.setLevel(skillLevel());
         inherentSkill.onApplyedToRunic();
     }
 }

@@ -79,13 +79,14 @@ public class craftingTests
     public void twoRunicsGiveOneOfAHigherTierWithTheirXPToDragOutWhenThereIsRoom()
     {
         battle();
-        owned("Hunter").xp = 10;
-        owned("Vanguard").xp = 5;
+        owned("Hunter").xp = 100;
+        owned("Vanguard").xp = 25;
         slots("Hunter", "Vanguard");
         Assert.Contains("+ craftText: Crafts left 2", play.type("key c"));
         runic made = at<runic>(-28, -4.5f);
         Assert.Equal(2, made.tier);
-        Assert.Equal(12, made.xp, 3);
+        Assert.Equal(100, made.xp, 3);
+        Assert.Equal(2, made.inherentSkill.level);
         Assert.Empty(scene.pm.ownedRunics);
 
         foreach (runicData rd in scene.atlas.library)

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
@@ -76,6 +77,30 @@ public class skillsTests
     }
 
     static int count(string screen, string part) => (screen.Length - screen.Replace(part, "").Length) / part.Length;
+
+    [Fact]
+    public void aRunicOnATileGainsExperienceAtItsNodesRateAndItsSkillRisesPastEachStep()
+    {
+        // playerData.techtree 15 is upgradeHaste (Veterans), 30 kindMarksman.
+        play.start(tutorialDone: true, save: d => { d.techtree[15] = 5; d.techtree[30] = 5; });
+        play.type("click startBattle");
+        scene.gm.theRedLine.setDefence(1e6f);
+        runic vanguard = (runic)scene.pm.ownedRunics[1];
+        runic hunter = place("Hunter", 0, 0);
+        play.type("rclick -15.75 -7");
+        hunter.xp = 0;
+        play.type("wait 1");
+        Assert.Equal(1.5f * 1.5f, hunter.xp, 3);
+        Assert.Equal(0, vanguard.xp);
+
+        hunter.xp = hunter.xpStep - 1;
+        Assert.Contains("+ runicSkill: Rapid Shot: Fires a swift arrow for 400/<color=#ff0000>500</color>/600/700%", play.type("wait 1"));
+        scene.pm.acquireRunic("Hunter");
+        play.type("wait 0.1");
+        runic merged = (runic)scene.pm.ownedRunics.ToArray().Single(o => ((runic)o).runicID == "Hunter");
+        Assert.Equal(2, merged.star);
+        Assert.Equal(3, merged.inherentSkill.level);
+    }
 
     [Fact]
     public void J16_aRunicWhoseManaFillsCastsItsSkillWithTheNumbersOfItsLevel()
