@@ -50,7 +50,8 @@ public static partial class scene
             e.armor = enemyStats[i, 2];
             e.speed = enemyStats[i, 3];
             e.isBoss = i >= 7;
-            e.cashReward = e.soulReward = e.isBoss ? 10 : 1;
+            e.cashReward = e.isBoss ? 10 : 2;
+            e.soulReward = e.isBoss ? 10 : 1;
             if (e.isBoss)
             {
                 waves.bossPrefabs[i - 7] = e;

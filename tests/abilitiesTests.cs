@@ -146,7 +146,7 @@ public class abilitiesTests
         Enemy goblin = goblinsOn(2)[0];
         float cash = scene.pm.cash;
         goblin.takeDamage(1e6f, null);
-        Assert.Equal(cash + 1.2f, scene.pm.cash, 3);
+        Assert.Equal(cash + 2 * 1.2f, scene.pm.cash, 3);
     }
 
     [Fact]

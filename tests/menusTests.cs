@@ -165,6 +165,38 @@ public class menusTests
         Assert.Null(play.shown("narrativeText"));
     }
 
+    /// <summary>
+    /// A new player does what each text asks, from the fresh save: "wave" lets the tutorial's wave
+    /// run to its end. Short of cash at any buy or refresh, the tutorial would stop there.
+    /// </summary>
+    [Fact]
+    public void aNewPlayerWhoFollowsTheTextsCanPayForEveryStepAndFinishes()
+    {
+        play.start();
+        Host.Seed(1);
+        string steps = "n|n|click startBattle|n|n|n|n|n|drag -15.75 -16 -15.75 0|drag -12.25 -16 -1.75 0|wave"
+            + "|rclick -15.75 0|n|n|n|n|drag -8.75 13 -8.75 -16|drag -5.25 13 -5.25 -16|rclick -5.25 -16|n|key d"
+            + "|drag -8.75 13 -12.25 -16|n|key f|n|n|drag -5.25 13 -1.75 -16|rclick -1.75 -16|drag -1.75 -16 -1.75 0"
+            + "|drag -5.25 -16 -15.75 3.5|drag -12.25 -16 -15.75 -3.5|n|wave|key f|key f|n|key d"
+            + "|drag -5.25 13 -5.25 -16|rclick -5.25 -16|n|drag -5.25 -16 -12.25 0|wave|n|drag -1.75 13 -8.75 0"
+            + "|rclick -8.75 0|n|n|rclick -12.25 0|n|n|n|n|drag -8.75 13 -8.75 -16|n"
+            + "|drag -8.75 -16 -15.75 -3.5|drag -15.75 -3.5 -5.25 -16|key k|n|n|n|n|n|drag -5.25 -16 -28 4.5|key c"
+            + "|n|n|n|key d|n|drag -8.75 13 -8.75 -16|drag -8.75 -16 -15.75 3.5|drag -15.75 3.5 -8.75 -16"
+            + "|n|key a|n|wave|n|n|n|n|wave";
+        foreach (string step in steps.Split('|'))
+        {
+            int state = scene.pm.tutorialState;
+            if (step == "wave")
+            {
+                for (int s = 0; s < 120 && scene.pm.tutorialState == state; s++) play.type("wait 1");
+            }
+            else play.type(step == "n" ? "click narrative" : step);
+        }
+        Assert.True(scene.pm.doneTutorial);
+        Assert.Equal(1000, PlayerPrefs.GetInt("tutorialState", 0));
+        Assert.Equal("TidalCaller", Host.Pick(-15.75f, 3.5f).GetComponent<runic>().runicID);
+    }
+
     [Fact]
     public void theToggleReplaysTheTutorial()
     {

@@ -115,7 +115,7 @@ public class runesTests
         {
             e.takeDamage(1e6f, null);
         }
-        Assert.Contains("+ cashText: $ 26", play.type("wait 0.1"));
+        Assert.Contains("+ cashText: $ 27", play.type("wait 0.1"));
         play.type("key escape");
         play.type("click backToMenuButton");
         play.type("wait 1");

@@ -125,7 +125,7 @@ public class wavesTests
         Assert.Contains("+ image bullet", play.type("wait 1.5"));
         string killed = play.type("wait 5");
         Assert.Empty(scene.gm.enemiesList);
-        Assert.Contains("+ cashText: $ 21", killed);
+        Assert.Contains("+ cashText: $ 22", killed);
         Assert.Contains("+ scoreText: Score 2", killed);
         Assert.Contains("+ levelText: Level 1  XP 1/12", killed);
         Assert.Equal(2, scene.pm.soulsAquired);
@@ -160,7 +160,7 @@ public class wavesTests
         play.type("wait 1");
         vanguard.loseHealth(50);
         killAll();
-        Assert.Contains("+ cashText: $ 26", play.type("wait 0.1"));
+        Assert.Contains("+ cashText: $ 27", play.type("wait 0.1"));
         Assert.Equal(vanguard.health, vanguard.currentHealth);
         string save = File.ReadAllText(Path.Combine(Application.streamingAssetsPath, "playerData.json"));
         Assert.Equal(scene.pm.soul, JsonUtility.FromJson<playerData>(save).souls);
