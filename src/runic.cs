@@ -562,8 +562,8 @@ public class runic : creature
 
     /// <summary>
     /// Brings the skill to the level of the star and experience (a new skill, since skill.setLevel
-    /// scales its bonuses from what they are), then the stats. Before the runic starts there is no skill
-    /// yet; Start makes it at the star.
+    /// scales its bonuses from what they are), then the stats. Before the runic starts there is no
+    /// skill yet; Start makes it at that level.
     /// </summary>
     public void resetStarsByStar()
     {
@@ -842,7 +842,8 @@ public class runic : creature
 
     /// <summary>
     /// Makes its skill from Resources "skillsPrefab/&lt;skillName&gt;" under this runic, at the level of
-    /// its star and experience, replacing any skill it had. A missing prefab leaves it without a skill.
+    /// its star and experience, replacing any skill it had. A missing prefab leaves it without a
+    /// skill.
     /// </summary>
     private void loadSkill()
     {
