@@ -1,15 +1,15 @@
 using UnityEngine;
 
 /// <summary>
-/// The Ocean race: two Ocean runics on the board give the Tidal Call ability at level xAmount.
-/// There are only two Ocean runics, so the kind has one level.
+/// The Ocean race: one Ocean runic on the board gives the Tidal Call ability at level xAmount.
+/// The kind has one level, so a second Ocean runic adds nothing to it.
 /// </summary>
 public class Ocean : abstractKind
 {
     void Awake()
     {
         kindID = "Ocean";
-        levelThresholds = new int[] { 2 };
+        levelThresholds = new int[] { 1 };
         xAmount = new float[] { 0f, 1f };
         yAmount = new float[] { 0f, 0f };
     }

@@ -62,14 +62,18 @@ public class abilitiesTests
     [Fact]
     public void placingAKindUnlocksItsAbilityAndRemovingTheRunicTakesItAway()
     {
-        battle("Serpant");
+        battle();
         Assert.Null(play.shown("Tidal Call"));
-        scene.gm.refreshShop(true, new List<runicData> { scene.atlas.getRunicDataByID("TidalCaller") });
+        scene.gm.refreshShop(true, new List<runicData> { scene.atlas.getRunicDataByID("TidalCaller"), scene.atlas.getRunicDataByID("Serpant") });
         play.type("wait 0.1");
-        play.type("drag -8.75 13 -12.25 -7");
+        play.type("drag -8.75 13 -15.75 -7");
         Assert.Equal("Tidal Call: Tidal Call  Level 1  0s", play.shown("Tidal Call"));
         Assert.Equal("Tidal Call [button]", button("Tidal Call"));
-        play.type("drag -12.25 -7 -8.75 -16");
+        play.type("drag -5.25 13 -12.25 -7");
+        Assert.Equal("Tidal Call: Tidal Call  Level 1  0s", play.shown("Tidal Call"));
+        play.type("drag -15.75 -7 15.75 13");
+        Assert.Equal("Tidal Call: Tidal Call  Level 1  0s", play.shown("Tidal Call"));
+        play.type("drag -12.25 -7 15.75 13");
         Assert.Null(play.shown("Tidal Call"));
         Assert.Equal(0, ability<tidalCall>().skillLevel);
     }

@@ -191,6 +191,7 @@ public class menusTests
                 for (int s = 0; s < 120 && scene.pm.tutorialState == state; s++) play.type("wait 1");
             }
             else play.type(step == "n" ? "click narrative" : step);
+            if (step == "key a") Assert.Equal("Tidal Call: Tidal Call  Level 1  0s", play.shown("Tidal Call"));
         }
         Assert.True(scene.pm.doneTutorial);
         Assert.Equal(1000, PlayerPrefs.GetInt("tutorialState", 0));
