@@ -241,12 +241,13 @@ public class placeableObject : MonoBehaviour
             }
         }
 
-        // With no target the piece stays where it was dropped. The drag flags below are reset
-        // either way.
+        // The drag flags are reset either way, the manager's before the target takes the piece (it
+        // may force-drag the piece it displaces). With no target the piece stays where it was
+        // dropped.
+        gamemanager.isForceDragging = false;
+        gamemanager.isDraggingObject = false;
         if (target != null)
         {
-            gamemanager.isForceDragging = false;
-            gamemanager.isDraggingObject = false;
             target.acceptObject(this);
         }
         isdragging = false;

@@ -125,6 +125,20 @@ public class boardTests
         play.type("drag -15.75 -16 -15.75 -3.5");
         Assert.Equal("Serpant", at(-15.75f, -3.5f).runicID);
         Assert.Equal("populationText: Population 5/5", play.shown("populationText"));
+
+        // From a crafting slot onto a taken tile with board and bench full: the runic it displaces,
+        // dropped where nothing takes it, can still be picked up and sold.
+        foreach (runicData rd in scene.atlas.library)
+        {
+            if (scene.pm.hasSpareSpec()) scene.pm.acquireRunic(rd.runicID);
+        }
+        play.type("drag -15.75 -16 -28 4.5");
+        scene.pm.acquireRunic("Cultist");
+        runic hunter = at(-15.75f, 0);
+        play.type("drag -28 4.5 -15.75 0");
+        play.type("drag -15.75 0 0 -20");
+        play.type("drag 0 -20 15.75 13");
+        Assert.DoesNotContain(hunter, scene.pm.ownedRunics.ToArray());
     }
 
     [Fact]
