@@ -16,9 +16,9 @@ public class healthBarManager : MonoBehaviour
     public List<GameObject> allPowerIndicateImages = new List<GameObject>();
 
     /// <summary>
-    /// Colour channels are 0 to 1 here, so 255 or 128 clamp to full when rendered.
+    /// Colour channels are 0 to 1 here, so 0-255 values are divided by 255.
     /// </summary>
-    Color[] colorStacks = new Color[]{Color.green, new Color(255f, 0f, 211f, 128f), new Color(0f, 255f, 14f, 128f), Color.yellow, new Color(1f, 127f / 255f, 0f, 128f)};
+    Color[] colorStacks = new Color[]{Color.green, new Color(1f, 0f, 211f / 255f, 128f / 255f), new Color(0f, 1f, 14f / 255f, 128f / 255f), Color.yellow, new Color(1f, 127f / 255f, 0f, 128f / 255f)};
 
     private void Awake()
     {
@@ -67,11 +67,10 @@ public class healthBarManager : MonoBehaviour
     /// </summary>
     public void setHealthBar(float percentage, System.Collections.ArrayList powers, bool showStacks = false) {
         setHealthBar(percentage);
-        // The destroyed objects stay in allPowerIndicateImages, so the list keeps growing on every
-        // call.
         foreach (GameObject g in allPowerIndicateImages) {
             Destroy(g.gameObject);
         }
+        allPowerIndicateImages.Clear();
         foreach (power p in powers) {
             GameObject indicate = Instantiate(powersIndicateImage, powersIndicator.transform);
             allPowerIndicateImages.Add(indicate);

@@ -192,6 +192,7 @@ public class skillsTests
         Assert.Equal(focus - 1, held(vanguard, "focus").stacks);
         play.type("wait 3");
         Assert.Null(held(vanguard, "focus"));
+        Assert.Equal(vanguard.powers.Count, vanguard.healthBar.allPowerIndicateImages.Count);
 
         // Smash: Stun stops the Brute's attacks on the front until it runs out.
         vanguard.mana = vanguard.maxMana;
