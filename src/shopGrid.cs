@@ -75,12 +75,12 @@ public class shopGrid : baseGrid
     }
 
     /// <summary>
-    /// During the tutorial, only the runic named for the current step can be bought; any other buy
-    /// is refused before price is checked.
+    /// During the tutorial, only the runic named for the current step can be bought, and the step
+    /// moves on only for a buy the player can pay for; any other buy is refused.
     /// </summary>
     public bool purchase()
     {
-        if (!playermanager.doneTutorial) {
+        if (!playermanager.doneTutorial && playermanager.canUseCash(price)) {
             if (playermanager.tutorialState == 15 && ((runic)placedObject).runicID == "Vanguard") {
                 playermanager.narrativeStep();
             } else if (playermanager.tutorialState == 16 && ((runic)placedObject).runicID == "FrostElemental") {

@@ -136,6 +136,10 @@ public class menusTests
         play.type("key f");
         Assert.Equal(cash, play.shown("cashText"));
         Assert.Equal(15, scene.pm.tutorialState);
+        scene.pm.setCash(0);
+        play.type("drag -8.75 13 -15.75 -16");
+        Assert.Equal(15, scene.pm.tutorialState);
+        scene.pm.setCash(20);
         Assert.Contains("+ narrativeText: Now buy the Frost Elemental.", play.type("drag -8.75 13 -15.75 -16"));
         scene.pm.setTutorialState(48);
         Assert.Contains("+ narrativeText: On the left is the workshop.", play.type("key k"));
