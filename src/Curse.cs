@@ -61,7 +61,7 @@ public class Curse : skill
         base.onAppliedPowerTo(p,c);
         if (c is Enemy && p.isDebuff){
             int randomindex_ = Random.Range(0, runicsAtlas.negativePowers.Count);
-            power gr = runicsAtlas.negativePowers[randomindex_];
+            power gr = utils.DeepCopy(runicsAtlas.negativePowers[randomindex_]);
             gr.stacks = gr.defaultStacks(Owner.attack);
             gr.source = Owner;
             ((Enemy)c).applyPower(gr, false);

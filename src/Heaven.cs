@@ -59,7 +59,7 @@ public class Heaven : skill
         if (c is runic && !p.isDebuff){
             int randomindex_ = Random.Range(0, runicsAtlas.positivePowers.Count);
              
-            power gr = runicsAtlas.positivePowers[randomindex_];
+            power gr = utils.DeepCopy(runicsAtlas.positivePowers[randomindex_]);
             gr.stacks = gr.defaultStacks(Owner.attack);
             print(((runic)c).runicID + " " + gr.id);
             gr.source = Owner;

@@ -19,8 +19,8 @@ public class creature : placeableObject
     public healthBarManager healthBar;
 
     /// <summary>
-    /// A copy of p is held, so a caller that changes its power afterwards (Curse and Heaven change
-    /// an atlas power) does not change this one; a power already held gains the new stacks. The
+    /// A copy of p is held, so a caller that changes its power afterwards does not change this
+    /// one; a power already held gains the new stacks. The
     /// skills of the runic that granted it hear of it (onAppliedPowerTo) unless notify is false,
     /// as it is for the follow-up powers those skills grant.
     /// </summary>

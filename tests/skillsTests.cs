@@ -333,7 +333,7 @@ public class skillsTests
         Assert.True(goblin.currentHealth < other);
 
         // Heaven: Regen and Armor of attack x 1 on each runic in the 3x3 around it (itself too),
-        // each with a random extra buff; none two tiles away.
+        // each with a random extra buff copied from the atlas; none two tiles away.
         battle();
         runic dragon = place("LightDragon", 2, 2);
         runic near = place("Hunter", 3, 3);
@@ -346,6 +346,7 @@ public class skillsTests
             Assert.True(r.powers.Count >= 3 || regen + armor > 2 * (int)dragon.attack);
         }
         Assert.Empty(far.powers);
+        Assert.All(runicsAtlas.positivePowers, p => Assert.Null(p.source));
 
         // Magic Halo: Armor and Thorns of 30% attack around; World Favour: every positive power
         // within two tiles.
