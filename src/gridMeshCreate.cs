@@ -106,9 +106,8 @@ public class gridMeshCreate : MonoBehaviour
     /// </summary>
     public void CreateGrid(int row, int column, bool isValid, GameObject g)
     {
-        // The flag is set on gridPre, so it reaches the clone only when g is gridPre itself;
-        // shopGrid clones keep their own prefab value.
-        gridPre.GetComponent<baseGrid>().isValidGrid = isValid;
+        // The flag is set on the prefab g before cloning, so the new tile starts with it.
+        g.GetComponent<baseGrid>().isValidGrid = isValid;
 
         GameObject spawnGrid = Instantiate(g, parentTran);
         baseGrid bg = spawnGrid.GetComponent<baseGrid>();
@@ -138,6 +137,7 @@ public class gridMeshCreate : MonoBehaviour
         spawnGrid.transform.position = new Vector3(x, y, startPos.z);
 
         mapGrids[row].Add(bg);
+        m_grids[column, row] = bg;
         if (isFriendly) friendlyMapGrids.Add(bg);
         
         gridEvent?.Invoke(bg);
@@ -148,7 +148,7 @@ public class gridMeshCreate : MonoBehaviour
     /// </summary>
     public baseGrid CreateSpecialGrid(Vector3 place, bool isValid, GameObject g)
     {
-        gridPre.GetComponent<baseGrid>().isValidGrid = isValid;
+        g.GetComponent<baseGrid>().isValidGrid = isValid;
 
         GameObject speg = Instantiate(g, parentTran);
         baseGrid bg = speg.GetComponent<baseGrid>();
@@ -159,15 +159,13 @@ public class gridMeshCreate : MonoBehaviour
 
     public void ClearMesh()
     {
-        // Entries already cleared by Array.Clear are null, so a second call would hit
-        // grid.gameObject on null.
+        // Entries already cleared by Array.Clear are null and are skipped.
         if (m_grids == null || m_grids.Length == 0) return;
         foreach (var grid in m_grids)
         {
-            if (grid.gameObject != null)
+            if (grid != null)
             {
-                // This destroys the baseGrid component, not its GameObject.
-                Destroy(grid);
+                Destroy(grid.gameObject);
             }
         }
         Array.Clear(m_grids, 0, m_grids.Length);

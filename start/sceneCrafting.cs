@@ -2,17 +2,15 @@ using TMPro;
 using UnityEngine;
 
 /// <summary>
-/// Crafting, the backpack, equipment and the workshop: the crafting and result slots (which are
-/// not board tiles), the crafts-left text, the equipment prefab, the backpack's item prefabs
-/// behind the backpack switch, and the workshop's upgrade buttons behind the workshop switch.
+/// Crafting, the backpack, equipment and the workshop: the crafts-left text, the equipment prefab,
+/// the backpack's item prefabs behind the backpack switch, and the workshop's upgrade buttons
+/// behind the workshop switch.
 /// </summary>
 public static partial class scene
 {
     static partial void crafting()
     {
         Transform battle = ui.battleUI.transform;
-        gm.gridmeshcreate.specialGrids[3].GetComponent<baseGrid>().isValidGrid = false;
-        gm.gridmeshcreate.specialGrids[4].GetComponent<baseGrid>().isValidGrid = false;
         ui.craftText = text("craftText", battle);
 
         GameObject equipment = piece("equipment");
