@@ -210,7 +210,7 @@ public class skill : MonoBehaviour, visible
                 specialAttackGrantee = newStats;
             }
 
-            parseDescription();
+            if (runicsAtlas.skillsTextAtlas.ContainsKey(skillID)) parseDescription();
         }
     }
 
