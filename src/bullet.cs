@@ -296,6 +296,8 @@ public class bullet : abstractBullet
 
     protected override void OnTriggerEnter(Collider other)
     {
+        if (piereced.Contains(other.gameObject))
+            return;
         base.OnTriggerEnter(other);
 
         Enemy e = null;

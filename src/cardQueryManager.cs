@@ -48,6 +48,7 @@ public class cardQueryManager : MonoBehaviour
         }
         if (!initialized)
         {
+            n1 = n2 = 1;
             ownedText.text = runicsAtlas.UITextAtlas[20];
             unownedText.text = runicsAtlas.UITextAtlas[21];
 

@@ -67,7 +67,7 @@ public class nodeDisplayManager : displayManager
         // red when unaffordable.
         if (n.level < n.maxLevel){
             priceIndicator.SetActive(true);
-            priceIndicator.transform.Find("PriceIcon").GetComponent<TextMeshProUGUI>().text = "<sprite=\"soul\" index=0\">";
+            priceIndicator.transform.Find("PriceIcon").GetComponent<TextMeshProUGUI>().text = "<sprite=\"soul\" index=0>";
             priceIndicator.transform.Find("Price").GetComponent<TextMeshProUGUI>().text = utils.floatToStr(n.soulPrice, true, true, true);
             if (n.playerCanAffordSoul()){
                 priceIndicator.transform.Find("Price").GetComponent<TextMeshProUGUI>().color = Color.white;

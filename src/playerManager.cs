@@ -1314,8 +1314,7 @@ public class playerManager : MonoBehaviour
             readLimit = ownedTechTree.calcReadAbility(baseReadAbility);
             extraSlotsUnlocked = ownedTechTree.getExtraSlots();
             timeFlaskTicks = ownedTechTree.calcTickspeed(baseTimeFlaskTicks);
-            // Adds to unlockedTier6 on every call without clearing it first, so the same index can
-            // appear more than once.
+            unlockedTier6.Clear();
             foreach(int i in cardsBonuses)
             {
                 if(atlas.cardPackBonusPool[i].getUnlockedTierSix()!=-1)

@@ -165,9 +165,10 @@ public class runicsAtlas : MonoBehaviour
                     ((List<runicData>) runicLibraryByKind[ss]).Sort();
                 }
                 // Fresh lists are needed because the unit keeps the arrays made by ToArray, and
-                // the next block must not inherit these kinds.
+                // the next block must not inherit these kinds or this skill.
                 races = new List<string>();
                 classes = new List<string>();
+                skillName = "";
                 
             }
         }

@@ -65,6 +65,7 @@ public class runicsInfo : MonoBehaviour
             count++;
         }
 
+        if(holdSkill != null) Destroy(holdSkill.gameObject);
         // A missing prefab loads as null and no skill icon is made.
         skill toLoad = Resources.Load<skill>("skillsPrefab/" + r.skillName);
         if(toLoad != null){
