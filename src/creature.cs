@@ -20,9 +20,9 @@ public class creature : placeableObject
 
     /// <summary>
     /// A copy of p is held, so a caller that changes its power afterwards does not change this
-    /// one; a power already held gains the new stacks. The
-    /// skills of the runic that granted it hear of it (onAppliedPowerTo) unless notify is false,
-    /// as it is for the follow-up powers those skills grant.
+    /// one; a power already held gains the new stacks. The skills of the runic that granted it
+    /// hear of it (onAppliedPowerTo) unless notify is false, as it is for the follow-up powers
+    /// those skills grant.
     /// </summary>
     public virtual void applyPower(power p, bool notify = true)
     {
