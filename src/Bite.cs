@@ -8,8 +8,7 @@ public class Bite : skill
     // Start is called before the first frame update
     void Start()
     {
-        float[] grantdmg = {1,2,3,4};
-        damageBonus = grantdmg;
+        damageBonus = new float[] {1,2,3,4};
         xAmount = new float[4] {10,15,20,25};
         specialBulletSpeed = 20;
         base.Start();

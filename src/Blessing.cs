@@ -10,8 +10,7 @@ public class Blessing : skill
         float[] grantheal = {2,4,8,16};
         healAmount = grantheal;
         xAmount = grantheal;
-        float[] healBonus_ = {0.01f,0.01f,0.01f,0.01f};
-        healBonus = healBonus_;
+        healBonus = new float[] {0.01f,0.01f,0.01f,0.01f};
         base.Start();
     }
 

@@ -8,8 +8,7 @@ public class BoneShot : skill
     // Start is called before the first frame update
     void Start()
     {
-        float[] grantdmg = {2,3,4,5};
-        damageBonus = grantdmg;
+        damageBonus = new float[] {2,3,4,5};
         xAmount = new float[4] {9,11,13,15};
         specialBulletSpeed = 15;
         base.Start();

@@ -13,8 +13,7 @@ public class BreathOfDestruction : skill
         Start();
         hasAttackGrantees = true;
         // Only slot 4 of the six grantee slots is set, to 1.5.
-        float[] temp = {0,0,0,0,1.5f,0};
-        specialAttackGrantee = temp;
+        specialAttackGrantee = new float[] {0,0,0,0,1.5f,0};
         specialBulletSpeed = 8;
     }
 

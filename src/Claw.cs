@@ -8,8 +8,7 @@ public class Claw : skill
     // Start is called before the first frame update
     void Start()
     {
-        float[] grantdmg = {3,4,5,6};
-        damageBonus = grantdmg;
+        damageBonus = new float[] {3,4,5,6};
         xAmount = new float[4] {3,4,5,6};
         specialBulletSpeed = 20;
         base.Start();

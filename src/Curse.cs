@@ -9,8 +9,7 @@ public class Curse : skill
     // Start is called before the first frame update
     void Start()
     {
-        float[] grantdmg = {1,1,1,1};
-        damageBonus = grantdmg;
+        damageBonus = new float[] {1,1,1,1};
         xAmount = new float[4] {3,4,5,6};
         base.Start();
     }

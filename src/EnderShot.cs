@@ -10,8 +10,7 @@ public class EnderShot : skill
     void Start()
     {
         
-        float[] grantdmg = {3,4,5,6};
-        damageBonus = grantdmg;
+        damageBonus = new float[] {3,4,5,6};
         xAmount = new float[4]{25,30,35,40};
         base.Start();
     }

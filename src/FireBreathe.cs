@@ -8,8 +8,7 @@ public class FireBreathe : skill
     // Start is called before the first frame update
     void Start()
     {
-        float[] grantdmg = {4,5,6,7};
-        damageBonus = grantdmg;
+        damageBonus = new float[] {4,5,6,7};
         xAmount = new float[4]{15,20,25,30};
         specialBulletSpeed = 10;
         base.Start();

@@ -8,8 +8,7 @@ public class Grace : skill
     // Start is called before the first frame update
     void Start()
     {
-        float[] grantdmg = {2,3,4,5};
-        damageBonus = grantdmg;
+        damageBonus = new float[] {2,3,4,5};
         specialBulletSpeed = 10;
         base.Start();
     }

@@ -8,8 +8,7 @@ public class Heaven : skill
     // Start is called before the first frame update
     void Start()
     {
-        float[] grantdmg = {1,2,3,4};
-        damageBonus = grantdmg;
+        damageBonus = new float[] {1,2,3,4};
         // The nine offsets cover all neighbours plus {0,0} for the owner's own cell.
         gridEffects = new int[9,2]{{1,0},{-1,0},{1,1},{-1,-1},{0,1},{0,-1},{1,-1},{-1,1},{0,0}};
         base.Start();

@@ -12,10 +12,8 @@ public class IceStorm : skill
     void Start()
     {
         
-        float[] grantgrantee = {0,0,0,4,0,0};
-        specialAttackGrantee = grantgrantee;
-        float[] grantdmg = { 2, 3, 4, 5 };
-        damageBonus = grantdmg;
+        specialAttackGrantee = new float[] {0,0,0,4,0,0};
+        damageBonus = new float[] { 2, 3, 4, 5 };
         xAmount = new float[4] {15,20,25,30};
         yAmount = new float[4] {9,11,13,15};
         specialBulletSpeed = 15;

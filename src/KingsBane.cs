@@ -8,8 +8,7 @@ public class KingsBane : skill
     // Start is called before the first frame update
     void Start()
     {
-        float[] grantdmg = {30,60,120,240};
-        damageBonus = grantdmg;
+        damageBonus = new float[] {30,60,120,240};
         base.Start();
     }
 

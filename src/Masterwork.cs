@@ -7,8 +7,7 @@ public class Masterwork : skill
     /// </summary>
     void Awake()
     {
-        float[] result = { 100, 200, 300, 400 };
-        xAmount = result;
+        xAmount = new float[] { 100, 200, 300, 400 };
         minePower = xAmount[level - 1];
         Start();
     }

@@ -6,10 +6,8 @@ public class MeteorShower : skill
     void Start()
     {
         // Damage multiplier and shot count for each level, indexed by level - 1.
-        float[] Dresult = { 5, 6, 7, 8 };
-        damageBonus = Dresult;
-        float[] Xresult = { 5, 7, 9, 11 };
-        xAmount = Xresult;
+        damageBonus = new float[] { 5, 6, 7, 8 };
+        xAmount = new float[] { 5, 7, 9, 11 };
         specialBulletSpeed = 20;
         base.Start();
     }

@@ -6,8 +6,7 @@ public class Quietus : skill
     void Start()
     {
         // Percentage damage for each level; the shot itself deals zero flat damage.
-        float[] Xresult = { 25, 50, 75, 100 };
-        xAmount = Xresult;
+        xAmount = new float[] { 25, 50, 75, 100 };
         specialBulletSpeed = 20;
 
         base.Start();

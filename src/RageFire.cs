@@ -10,8 +10,7 @@ public class RageFire : skill
     // Start is called before the first frame update
     void Start()
     {
-        float[] Dresult = { 1.0f, 1.5f, 2f, 2.5f };
-        damageBonus = Dresult;
+        damageBonus = new float[] { 1.0f, 1.5f, 2f, 2.5f };
         base.Start();
     }
 

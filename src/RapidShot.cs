@@ -5,8 +5,7 @@ public class RapidShot : skill
     // Start is called before the first frame update
     void Start()
     {
-        float[] Dresult = { 4.0f, 5.0f, 6.0f, 7.0f };
-        damageBonus = Dresult;
+        damageBonus = new float[] { 4.0f, 5.0f, 6.0f, 7.0f };
 
         specialBulletSpeed = 30;
 

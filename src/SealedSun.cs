@@ -9,10 +9,8 @@ public class SealedSun : skill
     // Start is called before the first frame update
     void Start()
     {
-        float[] Dresult = { 2.0f, 3.0f, 4.0f, 5.0f };
-        damageBonus = Dresult;
-        float[] Xresult = { 5, 5, 5, 5 };
-        xAmount = Xresult;
+        damageBonus = new float[] { 2.0f, 3.0f, 4.0f, 5.0f };
+        xAmount = new float[] { 5, 5, 5, 5 };
 
         specialBulletSpeed = 30;
 

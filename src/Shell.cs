@@ -5,8 +5,7 @@ public class Shell : skill
     // Start is called before the first frame update
     void Start()
     {
-        float[] Xresult = { 50, 60, 70, 80 };
-        xAmount = Xresult;
+        xAmount = new float[] { 50, 60, 70, 80 };
 
         base.Start();
     }

@@ -5,8 +5,7 @@ public class ShimmerDust : skill
     // Start is called before the first frame update
     void Start()
     {
-        float[] Dresult = { 0.2f, 0.3f, 0.4f, 0.5f };
-        damageBonus = Dresult;
+        damageBonus = new float[] { 0.2f, 0.3f, 0.4f, 0.5f };
 
         specialBulletSpeed = 20;
 

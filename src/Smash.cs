@@ -5,10 +5,8 @@ public class Smash : skill
     // Start is called before the first frame update
     void Start()
     {
-        float[] Dresult = { 4.0f, 5.0f, 6.0f, 7.0f };
-        damageBonus = Dresult;
-        float[] Xresult = { 3, 4, 5, 6 };
-        xAmount = Xresult;
+        damageBonus = new float[] { 4.0f, 5.0f, 6.0f, 7.0f };
+        xAmount = new float[] { 3, 4, 5, 6 };
         specialBulletSpeed = 30;
 
         base.Start();

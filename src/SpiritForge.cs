@@ -5,8 +5,7 @@ public class SpiritForge : skill
     // Start is called before the first frame update
     void Start()
     {
-        float[] Xresult = { 30, 35, 40, 45 };
-        xAmount = Xresult;
+        xAmount = new float[] { 30, 35, 40, 45 };
         gridEffects = new int[,] { { 1, 0 }, { -1, 0 } };
 
         base.Start();

@@ -10,12 +10,9 @@ public class SummonSkeleton : skill
 
     void Start()
     {
-        float[] Dresult = {1f, 1.2f, 1.4f, 1.6f};
-        damageBonus = Dresult;
-        float[] Hresult = { 1, 2, 3, 4 };
-        healBonus = Hresult;
-        float[] Xresult = { 1, 2, 3, 4 };
-        xAmount = Xresult;
+        damageBonus = new float[] {1f, 1.2f, 1.4f, 1.6f};
+        healBonus = new float[] { 1, 2, 3, 4 };
+        xAmount = new float[] { 1, 2, 3, 4 };
 
         base.Start();
     }

@@ -5,8 +5,7 @@ public class TheMist : skill
     // Start is called before the first frame update
     void Start()
     {
-        float[] Xresult = { 10, 20, 30, 40 };
-        xAmount = Xresult;
+        xAmount = new float[] { 10, 20, 30, 40 };
 
         base.Start();
     }

@@ -10,8 +10,7 @@ public class TheStopwatch : skill
         // Set in Awake so the description lookup in Start can find this skill's entry.
         skillID = "TheStopwatch";
 
-        float[] Xresult = { 1f, 2f, 3f, 4f };
-        xAmount = Xresult;
+        xAmount = new float[] { 1f, 2f, 3f, 4f };
 
         type = SkillTriggerType.passive;
 

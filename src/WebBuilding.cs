@@ -5,12 +5,9 @@ public class WebBuilding : skill
     // Start is called before the first frame update
     void Start()
     {
-        float[] Dresult = { 3.0f, 4.0f, 5.0f, 6.0f };
-        damageBonus = Dresult;
-        float[] Xresult = { 3, 6, 9, 12 };
-        xAmount = Xresult;
-        float[] Yresult = { 25, 30, 35, 40 };
-        yAmount = Yresult;
+        damageBonus = new float[] { 3.0f, 4.0f, 5.0f, 6.0f };
+        xAmount = new float[] { 3, 6, 9, 12 };
+        yAmount = new float[] { 25, 30, 35, 40 };
 
         base.Start();
     }

@@ -5,10 +5,8 @@ public class WhirlWind : skill
     // Start is called before the first frame update
     void Start()
     {
-        float[] Dresult = { 2.0f, 3.0f, 4.0f, 5.0f };
-        damageBonus = Dresult;
-        float[] Xresult = { 4, 5, 6, 7 };
-        xAmount = Xresult;
+        damageBonus = new float[] { 2.0f, 3.0f, 4.0f, 5.0f };
+        xAmount = new float[] { 4, 5, 6, 7 };
 
         specialBulletSpeed = 30;
 

@@ -5,10 +5,8 @@ public class WindRider : skill
     // Start is called before the first frame update
     void Start()
     {
-        float[] Xresult = { 30, 35, 40, 45 };
-        xAmount = Xresult;
-        float[] Yresult = { 20, 25, 30, 35 };
-        yAmount = Yresult;
+        xAmount = new float[] { 30, 35, 40, 45 };
+        yAmount = new float[] { 20, 25, 30, 35 };
         // Covers the whole 5x5 block around the owner, the owner's own cell included.
         gridEffects = new int[,] { { 0, 0 }, { 1, 0 }, { -1, 0 }, { 1, 1 }, { -1, -1 }, { 0, 1 }, { 0, -1 }, { -1, 1 }, { 1, -1 }, { 2, -2 }, { 2, -1 }, { 2, 0 }, { 2, 1 }, { 2, 2 }, { -2, -2 }, { -2, -1 }, { -2, 0 }, { -2, 1 }, { -2, 2 }, { -1, 2 }, { 0, 2 }, { 1, 2 }, { -1, -2 }, { 0, -2 }, { 1, -2 }, };
 

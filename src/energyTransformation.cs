@@ -5,8 +5,7 @@ public class energyTransformation : skill
     // Start is called before the first frame update
     void Start()
     {
-        float[] Xresult = { 5, 10, 15, 20 };
-        xAmount = Xresult;
+        xAmount = new float[] { 5, 10, 15, 20 };
         specialBulletSpeed = 20f;
 
         base.Start();

@@ -197,17 +197,13 @@ public class skill : MonoBehaviour, visible
             {
                 // Multiplies the stored values, so calling this again stacks on the result; stats
                 // 0 to 2 double per level, stats 3 to 5 grow linearly.
-                float[] newStats = { statsBonus[0] * Mathf.Pow(2, level - 1), statsBonus[1] * Mathf.Pow(2, level - 1), statsBonus[2] * Mathf.Pow(2, level - 1), statsBonus[3] * level, statsBonus[4] * level, statsBonus[5] * level };
-
-                statsBonus = newStats;
+                statsBonus = new float[] { statsBonus[0] * Mathf.Pow(2, level - 1), statsBonus[1] * Mathf.Pow(2, level - 1), statsBonus[2] * Mathf.Pow(2, level - 1), statsBonus[3] * level, statsBonus[4] * level, statsBonus[5] * level };
             }
 
             if (hasAttackGrantees)
             {
                 // Nonzero slots 2 and 3 gain level - 1; slots at zero stay at zero.
-                float[] newStats = { specialAttackGrantee[0], specialAttackGrantee[1], specialAttackGrantee[2] != 0 ? (specialAttackGrantee[2] + level - 1) : 0, specialAttackGrantee[3] != 0 ? (specialAttackGrantee[3] + level - 1) : 0, specialAttackGrantee[4], specialAttackGrantee[5] };
-
-                specialAttackGrantee = newStats;
+                specialAttackGrantee = new float[] { specialAttackGrantee[0], specialAttackGrantee[1], specialAttackGrantee[2] != 0 ? (specialAttackGrantee[2] + level - 1) : 0, specialAttackGrantee[3] != 0 ? (specialAttackGrantee[3] + level - 1) : 0, specialAttackGrantee[4], specialAttackGrantee[5] };
             }
 
             if (runicsAtlas.skillsTextAtlas.ContainsKey(skillID)) parseDescription();
@@ -366,30 +362,22 @@ public class skill : MonoBehaviour, visible
         skillDescription = ((description)runicsAtlas.skillsTextAtlas[skillID]).full_description;
         if (skillDescription.Contains("!X!"))
         {
-            string damageString = parseArray(xAmount, level);
-
-            skillDescription = skillDescription.Replace("!X!", damageString);
+            skillDescription = skillDescription.Replace("!X!", parseArray(xAmount, level));
         }
 
         if (skillDescription.Contains("!Y!"))
         {
-            string damageString = parseArray(yAmount, level);
-
-            skillDescription = skillDescription.Replace("!Y!", damageString);
+            skillDescription = skillDescription.Replace("!Y!", parseArray(yAmount, level));
         }
 
         if (skillDescription.Contains("!D!"))
         {
             // Multiplied by 100 so damage and heal factors show as percentages.
-            string damageString = parseArray(damageBonus, level, 100);
-
-            skillDescription = skillDescription.Replace("!D!", damageString);
+            skillDescription = skillDescription.Replace("!D!", parseArray(damageBonus, level, 100));
         }
         if (skillDescription.Contains("!H!"))
         {
-            string damageString = parseArray(healBonus, level, 100);
-
-            skillDescription = skillDescription.Replace("!H!", damageString);
+            skillDescription = skillDescription.Replace("!H!", parseArray(healBonus, level, 100));
         }
     }
 
