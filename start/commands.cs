@@ -78,8 +78,8 @@ public static class commands
                 break;
             case "uidrag":
                 // Dropped at world (X, Y), or on another UI element named last (a card back on the hand).
-                float x;
-                bool onUI = !float.TryParse(w[w.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out x);
+                float y;
+                bool onUI = !float.TryParse(w[w.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out y);
                 GameObject dragged = find(string.Join(" ", w, 1, w.Length - (onUI ? 2 : 3)));
                 GameObject dropOn = onUI ? find(w[w.Length - 1]) : null;
                 if (dragged == null || (onUI && dropOn == null))
@@ -94,7 +94,7 @@ public static class commands
                 Host.SendUIEvent(dragged, EventTriggerType.BeginDrag);
                 if (!onUI)
                 {
-                    Host.MouseMove(number(w[w.Length - 2]), x);
+                    Host.MouseMove(number(w[w.Length - 2]), y);
                 }
                 Host.SendUIEvent(dragged, EventTriggerType.Drag);
                 Host.Step(frame);

@@ -130,12 +130,12 @@ namespace UnityEngine
             if (t == typeof(bool)) { if (node is bool b) v = b; return node is bool; }
             if (node is Number n)
             {
-                Type nt = t.IsEnum ? Enum.GetUnderlyingType(t) : t;
-                if (!nt.IsPrimitive) return false;
-                object num = long.TryParse(n.text, NumberStyles.Integer, Inv, out long l) && nt != typeof(float) && nt != typeof(double)
-                    ? System.Convert.ChangeType(l, nt, Inv)
-                    : System.Convert.ChangeType(double.Parse(n.text, Inv), nt, Inv);
-                v = t.IsEnum ? Enum.ToObject(t, num) : num;
+                Type numericType = t.IsEnum ? Enum.GetUnderlyingType(t) : t;
+                if (!numericType.IsPrimitive) return false;
+                object parsed = long.TryParse(n.text, NumberStyles.Integer, Inv, out long l) && numericType != typeof(float) && numericType != typeof(double)
+                    ? System.Convert.ChangeType(l, numericType, Inv)
+                    : System.Convert.ChangeType(double.Parse(n.text, Inv), numericType, Inv);
+                v = t.IsEnum ? Enum.ToObject(t, parsed) : parsed;
                 return true;
             }
             if (node is Dictionary<string, object> d && !t.IsPrimitive && !t.IsEnum) { v = Bind(d, t); return true; }

@@ -130,7 +130,7 @@ public class abilitiesTests
     {
         battle("AstralMonk", "Sunlit", "HaloKnight", "EternalMonk");
         Assert.Equal("Golden Board: Golden Board  Level 1  0s", play.shown("Golden Board"));
-        runic monk = (runic)Host.Pick(-15.75f, -7).GetComponent<runic>();
+        runic monk = Host.Pick(-15.75f, -7).GetComponent<runic>();
         float attack = monk.attack;
         Renderer background = GameObject.Find("boardBackground").GetComponent<Renderer>();
         play.type("click Golden Board");

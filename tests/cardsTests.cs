@@ -17,7 +17,7 @@ public class cardsTests
     }
 
     [Fact]
-    public void J35_aBossGivesAPickOfThreeBonusCardsAndClickingOneAppliesIt()
+    public void aBossGivesAPickOfThreeBonusCardsAndClickingOneAppliesIt()
     {
         play.start(tutorialDone: true);
         play.type("click startBattle");
@@ -64,7 +64,7 @@ public class cardsTests
     }
 
     [Fact]
-    public void J36_aStarBuysACardPackOfThreeNotOwnedAndThePackUnlocksItsEffect()
+    public void aStarBuysACardPackOfThreeNotOwnedAndThePackUnlocksItsEffect()
     {
         play.start(tutorialDone: true, save: d => d.stars = new[] { 0, 1, 0, 0, 0, 0 });
         play.type("click shopButton");
@@ -102,7 +102,7 @@ public class cardsTests
     }
 
     [Fact]
-    public void J37_cardModeDealsAHandEachWaveCardsPlayTheirRunicForTheirCostAndTheHandIsDiscarded()
+    public void cardModeDealsAHandEachWaveCardsPlayTheirRunicForTheirCostAndTheHandIsDiscarded()
     {
         play.start(tutorialDone: true);
         Assert.Contains("+ cardModeToggle [toggle on]", play.type("click cardModeToggle"));

@@ -35,7 +35,7 @@ public class runesTests
     }
 
     [Fact]
-    public void J32_aBattleEndingAtAThousandOrMoreGivesARuneShownInTheSpoilsAndTheOwnedRunes()
+    public void aBattleEndingAtAThousandOrMoreGivesARuneShownInTheSpoilsAndTheOwnedRunes()
     {
         play.start(tutorialDone: true, save: d => d.techtree[19] = 1);
         play.type("click difficultyUp");
@@ -80,7 +80,7 @@ public class runesTests
     }
 
     [Fact]
-    public void J33_aRuneDraggedOntoAnOpenSlotGivesItsBuffsInTheNextBattleAndIsPutBack()
+    public void aRuneDraggedOntoAnOpenSlotGivesItsBuffsInTheNextBattleAndIsPutBack()
     {
         play.start(tutorialDone: true, save: d => d.ownedRunes.Add(rune(2, 0, 13)));
         Assert.Contains("+ rune2: Fine Rune colour #1EFF00", play.type("click runePageButton"));
@@ -103,7 +103,7 @@ public class runesTests
         Assert.Contains("+ runeStats: Level 10 / +5% attack / +5 cash per wave", shown);
         Assert.Contains("+ putBackRune [button]", shown);
 
-        // In battle: 5% more attack, and 5 cash at the end of each wave (as wavesTests J14).
+        // In battle: 5% more attack, and 5 cash at the end of each wave (as in the end-of-wave test in wavesTests).
         play.type("click closeRunePage");
         play.type("click difficultyUp");
         play.type("click startBattle");
@@ -134,7 +134,7 @@ public class runesTests
     }
 
     [Fact]
-    public void J34_upgradingCostsRuneEnergyAndRaisesTheLevelShatteringGivesEnergy()
+    public void upgradingCostsRuneEnergyAndRaisesTheLevelShatteringGivesEnergy()
     {
         play.start(tutorialDone: true, save: d => { d.runeEnergy = 15; d.ownedRunes.Add(rune(1, 0)); });
         play.type("click runePageButton");

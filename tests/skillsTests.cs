@@ -103,7 +103,7 @@ public class skillsTests
     }
 
     [Fact]
-    public void J16_aRunicWhoseManaFillsCastsItsSkillWithTheNumbersOfItsLevel()
+    public void aRunicWhoseManaFillsCastsItsSkillWithTheNumbersOfItsLevel()
     {
         battle();
         runic vanguard = place("Vanguard", 4, 2);
@@ -137,7 +137,7 @@ public class skillsTests
     }
 
     [Fact]
-    public void J17_passiveSkillsGiveStatsTileBonusesEffectsEachSecondAndMining()
+    public void passiveSkillsGiveStatsTileBonusesEffectsEachSecondAndMining()
     {
         battle();
         // Blessing: each second every runic heals 2 plus 1% of the caller's health.
@@ -171,7 +171,7 @@ public class skillsTests
     }
 
     [Fact]
-    public void J18_skillsPutBuffsOnRunicsAndDebuffsOnEnemiesThatActTickDownAndShow()
+    public void skillsPutBuffsOnRunicsAndDebuffsOnEnemiesThatActTickDownAndShow()
     {
         battle();
         runic vanguard = place("Vanguard", 4, 2);
@@ -210,7 +210,7 @@ public class skillsTests
     }
 
     [Fact]
-    public void J19_summonedSkeletonsFightTheEnemiesAndGoWhenKilledOrWhenTheBattleEnds()
+    public void summonedSkeletonsFightTheEnemiesAndGoWhenKilledOrWhenTheBattleEnds()
     {
         battle();
         runic necromancer = place("Necromancer", 4, 2);

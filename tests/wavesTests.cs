@@ -69,7 +69,7 @@ public class wavesTests
     }
 
     [Fact]
-    public void J11_wavesComeOneAfterAnotherAndEnemiesWalkLeftWithHealthBars()
+    public void wavesComeOneAfterAnotherAndEnemiesWalkLeftWithHealthBars()
     {
         battle();
         Assert.Equal("waveText: Wave 0", play.shown("waveText"));
@@ -93,7 +93,7 @@ public class wavesTests
     }
 
     [Fact]
-    public void J12_theFrontTakesTheHitsThenRunicsInTheRowAndAnEnemyThroughEndsTheBattle()
+    public void theFrontTakesTheHitsThenRunicsInTheRowAndAnEnemyThroughEndsTheBattle()
     {
         battle();
         play.type("drag -12.25 -16 -1.75 0");
@@ -113,7 +113,7 @@ public class wavesTests
     }
 
     [Fact]
-    public void J13_runicsShootEnemiesInRangeAndKillsPayBossesMoreAndTheCallEnds()
+    public void runicsShootEnemiesInRangeAndKillsPayBossesMoreAndTheCallEnds()
     {
         battle();
         play.type("drag -15.75 -16 -12.25 0");
@@ -150,7 +150,7 @@ public class wavesTests
     }
 
     [Fact]
-    public void J14_theWavesEndRunsEndOfWaveEffectsPaysRuneIncomeSavesAndTheNextComes()
+    public void theWavesEndRunsEndOfWaveEffectsPaysRuneIncomeSavesAndTheNextComes()
     {
         battle();
         play.type("drag -12.25 -16 -1.75 0");
@@ -169,7 +169,7 @@ public class wavesTests
     }
 
     [Fact]
-    public void J15_theEndPanelRevealsAndCreditsTheSpoilsKeepsTheBestWaveAndGoesBack()
+    public void theEndPanelRevealsAndCreditsTheSpoilsKeepsTheBestWaveAndGoesBack()
     {
         battle();
         play.type("wait 5");
