@@ -22,20 +22,20 @@ public class Curse : skill
 
     public override void activate()
     {
-        power grantpower = ScriptableObject.CreateInstance<weak>();
-        grantpower.stacks = (int)xAmount[level - 1];
-        grantpower.source = Owner;
+        power weakPower = ScriptableObject.CreateInstance<weak>();
+        weakPower.stacks = (int)xAmount[level - 1];
+        weakPower.source = Owner;
         attackmodifier modifier = Owner.getAttackModifier();
-        modifier.powerApplied.Add(grantpower);
+        modifier.powerApplied.Add(weakPower);
         bool addhealthlost_ = false;
         // Strictly above 50% of max health; at exactly half, neither vulnerable nor the health
         // cost applies.
         if (Owner.currentHealth > Owner.health*0.5f)
             {
-                power grantpower2 = ScriptableObject.CreateInstance<vulnerable>();
-                grantpower2.stacks = (int)xAmount[level - 1];
-                grantpower2.source = Owner;
-                modifier.powerApplied.Add(grantpower2);
+                power vulnerablePower = ScriptableObject.CreateInstance<vulnerable>();
+                vulnerablePower.stacks = (int)xAmount[level - 1];
+                vulnerablePower.source = Owner;
+                modifier.powerApplied.Add(vulnerablePower);
                 addhealthlost_ = true;
             }
 
@@ -59,11 +59,11 @@ public class Curse : skill
     {
         base.onAppliedPowerTo(p,c);
         if (c is Enemy && p.isDebuff){
-            int randomindex_ = Random.Range(0, runicsAtlas.negativePowers.Count);
-            power gr = utils.DeepCopy(runicsAtlas.negativePowers[randomindex_]);
-            gr.stacks = gr.defaultStacks(Owner.attack);
-            gr.source = Owner;
-            ((Enemy)c).applyPower(gr, false);
+            int randomIndex = Random.Range(0, runicsAtlas.negativePowers.Count);
+            power randomPower = utils.DeepCopy(runicsAtlas.negativePowers[randomIndex]);
+            randomPower.stacks = randomPower.defaultStacks(Owner.attack);
+            randomPower.source = Owner;
+            c.applyPower(randomPower, false);
         }
     }
 }

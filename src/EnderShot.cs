@@ -32,10 +32,10 @@ public class EnderShot : skill
             {
                 // Each atlas power is deep-copied so changing stacks and source leaves the atlas
                 // entry untouched.
-                power p2 = utils.DeepCopy<power>(p);
-                p2.stacks = p2.defaultStacks(Owner.attack);
-                p2.source = Owner;
-                modifier.powerApplied.Add(p2);
+                power copy = utils.DeepCopy<power>(p);
+                copy.stacks = copy.defaultStacks(Owner.attack);
+                copy.source = Owner;
+                modifier.powerApplied.Add(copy);
             }
         Owner.attackAction(Owner.attack * damageBonus[level - 1],modifier,e.gameObject,false,true,false,new bulletEffect(Color.white,30));
     }
@@ -44,10 +44,10 @@ public class EnderShot : skill
         attackmodifier modifier = Owner.getAttackModifier();
         foreach(power p in runicsAtlas.negativePowers)
         {
-            power p2 = utils.DeepCopy<power>(p);
-            p2.stacks = p2.defaultStacks(Owner.attack);
-            p2.source = Owner;
-            modifier.powerApplied.Add(p2);
+            power copy = utils.DeepCopy<power>(p);
+            copy.stacks = copy.defaultStacks(Owner.attack);
+            copy.source = Owner;
+            modifier.powerApplied.Add(copy);
         }
         Owner.attackAction(Owner.attack * damageBonus[level - 1],modifier,null,false,true,false,new bulletEffect(Color.white,30));
     }

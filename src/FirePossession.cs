@@ -38,19 +38,19 @@ public class FirePossession : skill
     
     public override List<power> getPowerInAttack()
     {
-        List<power> grant_ = new List<power>();
-        power grantpower = ScriptableObject.CreateInstance<burn>();
+        List<power> powers = new List<power>();
+        power burnPower = ScriptableObject.CreateInstance<burn>();
         // Burn equals the owner's attack, truncated to an integer.
-        grantpower.stacks =(int)Owner.attack;
-        grantpower.source = Owner;
+        burnPower.stacks =(int)Owner.attack;
+        burnPower.source = Owner;
 
-        grant_.Add(grantpower);
-        power grantpower2 = ScriptableObject.CreateInstance<vulnerable>();
-        grantpower2.stacks = (int)yAmount[level - 1];
-        grantpower2.source = Owner;
+        powers.Add(burnPower);
+        power vulnerablePower = ScriptableObject.CreateInstance<vulnerable>();
+        vulnerablePower.stacks = (int)yAmount[level - 1];
+        vulnerablePower.source = Owner;
 
-        grant_.Add(grantpower2);
-        return grant_;
+        powers.Add(vulnerablePower);
+        return powers;
     }
 
     public override bulletEffect getBulletEffect()

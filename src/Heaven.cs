@@ -24,23 +24,23 @@ public class Heaven : skill
     {
         for (int i = 0; i < gridEffects.GetLength(0);i++)
         {
-            int[] altx = new int[2] {gridEffects[i,0],gridEffects[i,1]};
-            int[] currx = new int[2]{Owner.placedgrid.x,Owner.placedgrid.y};
-            int[] addition = utils.calculateEffectGrid(altx,currx);
+            int[] currentEffect = new int[2] {gridEffects[i,0],gridEffects[i,1]};
+            int[] currentGridPositions = new int[2]{Owner.placedgrid.x,Owner.placedgrid.y};
+            int[] r = utils.calculateEffectGrid(currentEffect,currentGridPositions);
             // An index of -1 from calculateEffectGrid marks an offset off the map; such cells and
             // cells without a runic are skipped.
-            if (addition[0] != -1 && addition[1] != -1 && gamemanager.mapGrids[addition[0]][addition[1]].placedObject != null && gamemanager.mapGrids[addition[0]][addition[1]].placedObject is runic)
+            if (r[0] != -1 && r[1] != -1 && gamemanager.mapGrids[r[0]][r[1]].placedObject != null && gamemanager.mapGrids[r[0]][r[1]].placedObject is runic)
             {
-                power grantpower = ScriptableObject.CreateInstance<regen>();
+                power regenPower = ScriptableObject.CreateInstance<regen>();
                 // Regen and armor each get attack times 1 to 4 by level, truncated.
-                grantpower.stacks = (int)(damageBonus[level-1]*Owner.attack);
-                grantpower.source = Owner;
-                ((runic)gamemanager.mapGrids[addition[0]][addition[1]].placedObject).applyPower(grantpower);
+                regenPower.stacks = (int)(damageBonus[level-1]*Owner.attack);
+                regenPower.source = Owner;
+                ((runic)gamemanager.mapGrids[r[0]][r[1]].placedObject).applyPower(regenPower);
 
-                power grantpower2 = ScriptableObject.CreateInstance<armor>();
-                grantpower2.stacks = (int)(damageBonus[level-1]*Owner.attack);
-                grantpower2.source = Owner;
-                ((runic)gamemanager.mapGrids[addition[0]][addition[1]].placedObject).applyPower(grantpower2);
+                power armorPower = ScriptableObject.CreateInstance<armor>();
+                armorPower.stacks = (int)(damageBonus[level-1]*Owner.attack);
+                armorPower.source = Owner;
+                ((runic)gamemanager.mapGrids[r[0]][r[1]].placedObject).applyPower(armorPower);
             }
         }
     }
@@ -56,13 +56,13 @@ public class Heaven : skill
     {
         base.onAppliedPowerTo(p,c);
         if (c is runic && !p.isDebuff){
-            int randomindex_ = Random.Range(0, runicsAtlas.positivePowers.Count);
+            int randomIndex = Random.Range(0, runicsAtlas.positivePowers.Count);
              
-            power gr = utils.DeepCopy(runicsAtlas.positivePowers[randomindex_]);
-            gr.stacks = gr.defaultStacks(Owner.attack);
-            print(((runic)c).runicID + " " + gr.id);
-            gr.source = Owner;
-            ((runic)c).applyPower(gr, false);
+            power randomPower = utils.DeepCopy(runicsAtlas.positivePowers[randomIndex]);
+            randomPower.stacks = randomPower.defaultStacks(Owner.attack);
+            print(((runic)c).runicID + " " + randomPower.id);
+            randomPower.source = Owner;
+            c.applyPower(randomPower, false);
         }
     }
 }

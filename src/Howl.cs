@@ -24,15 +24,15 @@ public class Howl : skill
     {
         for (int i = 0; i < gridEffects.GetLength(0);i++)
         {
-            int[] altx = new int[2] {gridEffects[i,0],gridEffects[i,1]};
-            int[] currx = new int[2]{Owner.placedgrid.x,Owner.placedgrid.y};
-            int[] addition = utils.calculateEffectGrid(altx,currx);
-            if (addition[0] != -1 && addition[1] != -1 && gamemanager.mapGrids[addition[0]][addition[1]].placedObject != null && gamemanager.mapGrids[addition[0]][addition[1]].placedObject is runic)
+            int[] currentEffect = new int[2] {gridEffects[i,0],gridEffects[i,1]};
+            int[] currentGridPositions = new int[2]{Owner.placedgrid.x,Owner.placedgrid.y};
+            int[] r = utils.calculateEffectGrid(currentEffect,currentGridPositions);
+            if (r[0] != -1 && r[1] != -1 && gamemanager.mapGrids[r[0]][r[1]].placedObject != null && gamemanager.mapGrids[r[0]][r[1]].placedObject is runic)
             {
                 power grantpower = ScriptableObject.CreateInstance<focus>();
                 // Stacks are 3 to 6 by level; no source is assigned.
                 grantpower.stacks = (int)xAmount[level-1];
-                ((runic)gamemanager.mapGrids[addition[0]][addition[1]].placedObject).applyPower(grantpower);
+                ((runic)gamemanager.mapGrids[r[0]][r[1]].placedObject).applyPower(grantpower);
             }
         }
     }

@@ -31,17 +31,17 @@ public class MagicHalo : skill
             // The -1 check has to run before indexing mapGrids, since -1 marks a cell off the map.
             if (r[0] != -1 && r[1] != -1 && gamemanager.mapGrids[r[0]][r[1]].placedObject != null && gamemanager.mapGrids[r[0]][r[1]].placedObject is runic)
             {
-                power tempAtk = ScriptableObject.CreateInstance<armor>();
+                power armorPower = ScriptableObject.CreateInstance<armor>();
                 // Truncated to int: at level 2 with attack 25 this is (int)(0.40 * 25) = 10
                 // stacks.
-                tempAtk.stacks = (int)(damageBonus[level - 1] * Owner.attack);
-                tempAtk.source = Owner;
-                ((runic)gamemanager.mapGrids[r[0]][r[1]].placedObject).applyPower(tempAtk);
+                armorPower.stacks = (int)(damageBonus[level - 1] * Owner.attack);
+                armorPower.source = Owner;
+                ((runic)gamemanager.mapGrids[r[0]][r[1]].placedObject).applyPower(armorPower);
 
-                power tempAtk2 = ScriptableObject.CreateInstance<thorns>();
-                tempAtk2.stacks = (int)(damageBonus[level - 1] * Owner.attack);
-                tempAtk2.source = Owner;
-                ((runic)gamemanager.mapGrids[r[0]][r[1]].placedObject).applyPower(tempAtk2);
+                power thornsPower = ScriptableObject.CreateInstance<thorns>();
+                thornsPower.stacks = (int)(damageBonus[level - 1] * Owner.attack);
+                thornsPower.source = Owner;
+                ((runic)gamemanager.mapGrids[r[0]][r[1]].placedObject).applyPower(thornsPower);
             }
         }
     }

@@ -27,11 +27,11 @@ public class RageFire : skill
         // Burn is added only above the highest threshold and is a third of the spawn-burn value.
         if (Owner.getSkillBoost() > Elemental.vitalityBuffThresholds[2])
         {
-            power tempAtk = ScriptableObject.CreateInstance<burn>();
-            tempAtk.stacks = (int)(damageBonus[level - 1] * Owner.attack / 3.0f);
-            tempAtk.source = Owner;
+            power burnPower = ScriptableObject.CreateInstance<burn>();
+            burnPower.stacks = (int)(damageBonus[level - 1] * Owner.attack / 3.0f);
+            burnPower.source = Owner;
 
-            adding.Add(tempAtk);
+            adding.Add(burnPower);
         }
 
         return adding;
@@ -54,7 +54,7 @@ public class RageFire : skill
 
     public override void activate()
     {
-        float v = 20f;
+        float boost = 20f;
 
         abstractKind tempkind = (abstractKind)playermanager.kindsList["Elemental"];
 
@@ -62,10 +62,10 @@ public class RageFire : skill
         {
             // Vitality gain scales with the Elemental kind's table at its current level: 20 times
             // that entry.
-            v *= tempkind.xAmount[tempkind.kindLevel];
+            boost *= tempkind.xAmount[tempkind.kindLevel];
         }
 
-        playermanager.setElementVitality(v + playermanager.elementVitality);
+        playermanager.setElementVitality(boost + playermanager.elementVitality);
     }
 
     public override void onEnemySpawn(Enemy e)
@@ -78,26 +78,26 @@ public class RageFire : skill
             return;
         }
 
-        power tempAtk = ScriptableObject.CreateInstance<burn>();
-        tempAtk.stacks = (int)(damageBonus[level - 1] * Owner.attack);
+        power burnPower = ScriptableObject.CreateInstance<burn>();
+        burnPower.stacks = (int)(damageBonus[level - 1] * Owner.attack);
 
         // Each threshold passed adds its own bonus: above both, attack 10 at level 1 gives 10 + 2
         // + 3 = 15 stacks.
         float bonus = Owner.getSkillBoost();
         if (bonus > Elemental.vitalityBuffThresholds[0])
         {
-            tempAtk.stacks += (int)(0.2f * Owner.attack);
+            burnPower.stacks += (int)(0.2f * Owner.attack);
         }
 
         if (bonus > Elemental.vitalityBuffThresholds[1])
         {
-            tempAtk.stacks += (int)(0.3f * Owner.attack);
+            burnPower.stacks += (int)(0.3f * Owner.attack);
         }
 
-        tempAtk.source = Owner;
+        burnPower.source = Owner;
 
         attackmodifier modi = Owner.getAttackModifier();
-        modi.powerApplied.Add(tempAtk);
+        modi.powerApplied.Add(burnPower);
         Owner.attackAction(1, modi, e.gameObject, false, true, false, new bulletEffect(Color.red, 10f, null, bulletMoveType.projectile), 0);
     }
 }

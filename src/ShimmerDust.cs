@@ -20,13 +20,13 @@ public class ShimmerDust : skill
 
     public override void activate()
     {
-        power tempAtk = ScriptableObject.CreateInstance<poison>();
+        power poisonPower = ScriptableObject.CreateInstance<poison>();
         // Poison stacks are the level's fraction of attack, truncated; 0.3 * 25 gives 7.
-        tempAtk.stacks = (int)(damageBonus[level - 1] * Owner.attack);
-        tempAtk.source = Owner;
+        poisonPower.stacks = (int)(damageBonus[level - 1] * Owner.attack);
+        poisonPower.source = Owner;
 
         attackmodifier m = Owner.getAttackModifier();
-        m.powerApplied.Add(tempAtk);
+        m.powerApplied.Add(poisonPower);
         // Sets slot 4 to at least 1.5 but leaves a larger value already there alone.
         m.specialAttackGrantee[4] = Mathf.Max(1.5f, m.specialAttackGrantee[4]);
         Owner.attackAction(1.0f, m, null, true, false, false, new bulletEffect(Color.green, specialBulletSpeed, Resources.Load("bulletEffects/Pastery", typeof(Sprite)) as Sprite, bulletMoveType.instantArrive));

@@ -20,13 +20,13 @@ public class Smash : skill
 
     public override void activate()
     {
-        power tempAtk = ScriptableObject.CreateInstance<stun>();
+        power stunPower = ScriptableObject.CreateInstance<stun>();
         // Stun length comes from the level table, the hit from attack times damageBonus.
-        tempAtk.stacks = (int)xAmount[level - 1];
-        tempAtk.source = Owner;
+        stunPower.stacks = (int)xAmount[level - 1];
+        stunPower.source = Owner;
 
         attackmodifier m = Owner.getAttackModifier();
-        m.powerApplied.Add(tempAtk);
+        m.powerApplied.Add(stunPower);
         Owner.attackAction(Owner.attack * damageBonus[level - 1], m, null, true, false, false, new bulletEffect(Color.red, 30f));
     }
 }

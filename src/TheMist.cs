@@ -27,15 +27,15 @@ public class TheMist : skill
 
     public override void activate()
     {
-        float v = 20f;
+        float boost = 20f;
 
         abstractKind tempkind = (abstractKind)playermanager.kindsList["Elemental"];
 
         if (tempkind != null)
         {
-            v *= tempkind.xAmount[tempkind.kindLevel];
+            boost *= tempkind.xAmount[tempkind.kindLevel];
         }
 
-        playermanager.setElementVitality(v + playermanager.elementVitality);
+        playermanager.setElementVitality(boost + playermanager.elementVitality);
     }
 }

@@ -33,22 +33,22 @@ public class WebBuilding : skill
 
 
             // The three powers share one stack count from xAmount.
-            power tempAtk = ScriptableObject.CreateInstance<stun>();
-            tempAtk.stacks = (int)xAmount[level - 1];
-            tempAtk.source = Owner;
+            power stunPower = ScriptableObject.CreateInstance<stun>();
+            stunPower.stacks = (int)xAmount[level - 1];
+            stunPower.source = Owner;
 
             attackmodifier m = Owner.getAttackModifier();
-            m.powerApplied.Add(tempAtk);
+            m.powerApplied.Add(stunPower);
 
-            power tempAtk2 = ScriptableObject.CreateInstance<vulnerable>();
-            tempAtk2.stacks = (int)xAmount[level - 1];
-            tempAtk2.source = Owner;
-            m.powerApplied.Add(tempAtk2);
+            power vulnerablePower = ScriptableObject.CreateInstance<vulnerable>();
+            vulnerablePower.stacks = (int)xAmount[level - 1];
+            vulnerablePower.source = Owner;
+            m.powerApplied.Add(vulnerablePower);
 
-            power tempAtk3 = ScriptableObject.CreateInstance<weak>();
-            tempAtk3.stacks = (int)xAmount[level - 1];
-            tempAtk3.source = Owner;
-            m.powerApplied.Add(tempAtk3);
+            power weakPower = ScriptableObject.CreateInstance<weak>();
+            weakPower.stacks = (int)xAmount[level - 1];
+            weakPower.source = Owner;
+            m.powerApplied.Add(weakPower);
 
             Owner.attackAction(Owner.attack * damageBonus[level - 1], m, e.gameObject, false, true, false, new bulletEffect(Color.white, 5f));
         }

@@ -21,13 +21,13 @@ public class WhirlWind : skill
 
     public override void activate()
     {
-        power tempAtk = ScriptableObject.CreateInstance<vulnerable>();
-        tempAtk.stacks = (int)xAmount[level - 1];
-        tempAtk.source = Owner;
+        power vulnerablePower = ScriptableObject.CreateInstance<vulnerable>();
+        vulnerablePower.stacks = (int)xAmount[level - 1];
+        vulnerablePower.source = Owner;
 
         attackmodifier m = Owner.getAttackModifier();
 
-        m.powerApplied.Add(tempAtk);
+        m.powerApplied.Add(vulnerablePower);
         // Slot 4 is raised to at least 2 and is never lowered.
         m.specialAttackGrantee[4] = Mathf.Max(m.specialAttackGrantee[4], 2f);
         Owner.attackAction(Owner.attack * damageBonus[level - 1], m, null, true, false, false, new bulletEffect(Color.yellow, 10f));

@@ -35,11 +35,11 @@ public class WorldFavour : skill
                 {
                     // Each power is copied before changing its stacks so the atlas entries stay as
                     // they are.
-                    power tempAtk = utils.DeepCopy(oripower);
-                    tempAtk.stacks = tempAtk.defaultStacks(Owner.attack);
-                    tempAtk.source = Owner;
+                    power copy = utils.DeepCopy(oripower);
+                    copy.stacks = copy.defaultStacks(Owner.attack);
+                    copy.source = Owner;
 
-                    applying.applyPower(tempAtk, false);
+                    applying.applyPower(copy, false);
                 }
             }
         }
