@@ -72,14 +72,14 @@ public class DragCardCommand
 				cimage.color = new Color(1, 1, 1, 0.5f);
 			}
 			
-            string t = game.name;
+            string prefabName = game.name;
             // The clone is marked forceDragging so the scrollView enter handlers treat it as held
             // even without its own drag state.
             dragGame = UnityEngine.Object.Instantiate(game);
 			dragGame.GetComponent<placeableObject>().inShopOrLibrary = false;
 			dragGame.GetComponent<placeableObject>().forceDragging = true;
             // Restores the prefab name, replacing the "(Clone)" suffix Instantiate adds.
-            dragGame.name = t;
+            dragGame.name = prefabName;
             ObjFollowMouse(dragGame);
 			runic runic = dragGame.GetComponent<runic>();
 			if (runic != null){

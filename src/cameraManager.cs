@@ -38,29 +38,29 @@ public class cameraManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Vector3 fp;// final position
+        Vector3 pan;
 
 
-        fp = new Vector3(0, 0, 0);
+        pan = new Vector3(0, 0, 0);
         if (Input.GetKey(KeyCode.UpArrow))
         {
             //Mov up
-            fp += transform.up * panSpeed * 0.01f;
+            pan += transform.up * panSpeed * 0.01f;
         }
         if (Input.GetKey(KeyCode.DownArrow))
         {
             //Mov down
-            fp -= transform.up * panSpeed * 0.01f;
+            pan -= transform.up * panSpeed * 0.01f;
         }
         if (Input.GetKey(KeyCode.RightArrow))
         {
             //Mov right
-            fp += transform.right * panSpeed * 0.01f;
+            pan += transform.right * panSpeed * 0.01f;
         }
         if (Input.GetKey(KeyCode.LeftArrow))
         {
             //Mov left
-            fp -= transform.right * panSpeed * 0.01f;
+            pan -= transform.right * panSpeed * 0.01f;
 
         }
 
@@ -80,7 +80,7 @@ public class cameraManager : MonoBehaviour
             Vector3 offset = Input.mousePosition - mousePos;
             // The drag is inverted so the scene follows the cursor; the delta resets each frame so
             // motion does not build up.
-            fp += offset * 0.01f * dragspeed * -1;
+            pan += offset * 0.01f * dragspeed * -1;
             mousePos = Input.mousePosition;
 
 
@@ -88,8 +88,8 @@ public class cameraManager : MonoBehaviour
 
 
         // Only x and y pan, so the camera distance stays fixed.
-        fp.z = 0;
-        transform.Translate(fp, Space.World);
+        pan.z = 0;
+        transform.Translate(pan, Space.World);
 
         float scrollDirection = Input.GetAxis("Mouse ScrollWheel");
 

@@ -75,9 +75,9 @@ public class cardQueryManager : MonoBehaviour
 
             // Total height is 110 per row plus 70 for headings; the content is shifted to line its
             // top up with a 300-high view.
-            float rh = (110 * n1 + 110 * n2 + 70);
-            content.GetComponent<RectTransform>().sizeDelta = new Vector2(100, rh);
-            content.gameObject.transform.localPosition = new Vector3(content.gameObject.transform.localPosition.x, (300 - rh) / 2, content.gameObject.transform.localPosition.z);
+            float contentHeight = (110 * n1 + 110 * n2 + 70);
+            content.GetComponent<RectTransform>().sizeDelta = new Vector2(100, contentHeight);
+            content.gameObject.transform.localPosition = new Vector3(content.gameObject.transform.localPosition.x, (300 - contentHeight) / 2, content.gameObject.transform.localPosition.z);
 
             owned.gameObject.transform.localPosition = new Vector3(owned.gameObject.transform.localPosition.x, -30 - 55 * n1, owned.gameObject.transform.localPosition.z);
             unowned.gameObject.transform.localPosition = new Vector3(unowned.gameObject.transform.localPosition.x, -60 - 110 * n1 - 55 * n2, unowned.gameObject.transform.localPosition.z);

@@ -46,7 +46,7 @@ public class gameManager : MonoBehaviour
     public runicsAtlas theAtlas;
 
     private float longPressSecs = 2;
-    private float longPressSecsAlready = 2;
+    private float longPressSecsLeft = 2;
 
 
     public runic runic;
@@ -195,7 +195,7 @@ public class gameManager : MonoBehaviour
         // Releasing F buys a fixed 4 XP and resets the hold timer and its display.
         if(Input.GetKeyUp("f") && inBattle){
             playermanager.buyXP(4.0f);
-            longPressSecsAlready = longPressSecs;
+            longPressSecsLeft = longPressSecs;
             ui.onFLongHold(0,longPressSecs);
         }
         if(Input.GetKeyUp("c") && inBattle){
@@ -211,12 +211,12 @@ public class gameManager : MonoBehaviour
         // s. Once the 2 s budget is spent, XP is bought every frame, with the amount growing as
         // the overrun grows.
         if(Input.GetKey("f") && inBattle){
-            longPressSecsAlready -= Time.unscaledDeltaTime;
-            if(longPressSecs - longPressSecsAlready > 0.4f){
-                ui.onFLongHold(longPressSecs - longPressSecsAlready,longPressSecs);
+            longPressSecsLeft -= Time.unscaledDeltaTime;
+            if(longPressSecs - longPressSecsLeft > 0.4f){
+                ui.onFLongHold(longPressSecs - longPressSecsLeft,longPressSecs);
             }
-            if(longPressSecsAlready < 0){
-                playermanager.buyXP(longPressSecs - longPressSecsAlready);
+            if(longPressSecsLeft < 0){
+                playermanager.buyXP(longPressSecs - longPressSecsLeft);
             }
         }
         if(Input.GetKeyUp(KeyCode.Escape)){
@@ -542,9 +542,9 @@ public class gameManager : MonoBehaviour
             spoilLevel = calcSpoilByDifficulty();
         }
         
-        // Only spoil kinds whose enum value is 1 to 5 can vary. The chance is 10 + spoilLevel/10
-        // percent with integer division, so level 25 gives 12%.
-        if(canVariate && ((int)sd.spoilKind >= 1 && (int)sd.spoilKind <= 5) && UnityEngine.Random.Range(0,100) < 10 + spoilLevel/10 ){
+        // Only the mine kinds can vary. The chance is 10 + spoilLevel/10 percent with integer
+        // division, so level 25 gives 12%.
+        if(canVariate && (sd.spoilKind >= spoilKind.mine1 && sd.spoilKind <= spoilKind.mine5) && UnityEngine.Random.Range(0,100) < 10 + spoilLevel/10 ){
             sd = sd.variation();
         }
         sd.spoilLevel = spoilLevel;
@@ -560,13 +560,13 @@ public class gameManager : MonoBehaviour
 
     // Called when we want to get a list of kinds of spoils
     public List<spoilData> getPossibleSpoils(List<spoilData> allSpoilsPool,bool canGiveSoul = true){
-        List<spoilData> toDisplay = new List<spoilData>();
+        List<spoilData> possibleSpoils = new List<spoilData>();
         foreach(spoilData x in runicsAtlas.allSpoilsPool){
             if(x.isInPool(playermanager,canGiveSoul)){
-                toDisplay.Add(x);
+                possibleSpoils.Add(x);
             }
         }
-        return toDisplay;
+        return possibleSpoils;
     }
 
     // gets a actual spoil 
@@ -807,8 +807,8 @@ public class gameManager : MonoBehaviour
                 int selectedTier = (1 + UnityEngine.Random.Range(Mathf.Min(validated[0].tier,validated[1].tier),Mathf.Max(validated[0].tier,validated[1].tier) + 1));
                 // The target is picked uniformly from the chosen tier, not from the ingredients.
                 int libLength = theAtlas.runicLibraryByTier[selectedTier-1].Count;
-                int targetID = UnityEngine.Random.Range(0,libLength);
-                runicData selectedItem = theAtlas.runicLibraryByTier[selectedTier-1][targetID];
+                int targetIndex = UnityEngine.Random.Range(0,libLength);
+                runicData selectedItem = theAtlas.runicLibraryByTier[selectedTier-1][targetIndex];
 
                 
 
@@ -831,13 +831,13 @@ public class gameManager : MonoBehaviour
 
             if(validated[0] is runic && validated[1] is runic && validated[2] is runic){
                 
-                List<string> l = new List<string>();
-                l.Add(((runic)validated[0]).runicID);
-                l.Add(((runic)validated[1]).runicID);
-                l.Add(((runic)validated[2]).runicID);
+                List<string> ingredientIDs = new List<string>();
+                ingredientIDs.Add(((runic)validated[0]).runicID);
+                ingredientIDs.Add(((runic)validated[1]).runicID);
+                ingredientIDs.Add(((runic)validated[2]).runicID);
                 // Sorting makes the match order-independent, so recipes must be stored sorted the
                 // same way to match.
-                l.Sort();
+                ingredientIDs.Sort();
 
 
                 bool valid = false;
@@ -854,7 +854,7 @@ public class gameManager : MonoBehaviour
                         valid = true;
                     
                         for(int i = 0; i < tempCombo.Count; i++){
-                            if(tempCombo[i] != l[i]){
+                            if(tempCombo[i] != ingredientIDs[i]){
                                 valid = false;
                             }
                         }

@@ -101,10 +101,7 @@ public class gridMeshCreate : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Here row is the x index and column the y index, the reverse of CreateGridInList.
-    /// </summary>
-    public void CreateGrid(int row, int column, bool isValid, GameObject g)
+    public void CreateGrid(int column, int row, bool isValid, GameObject g)
     {
         // The flag is set on the prefab g before cloning, so the new tile starts with it.
         g.GetComponent<baseGrid>().isValidGrid = isValid;
@@ -113,11 +110,11 @@ public class gridMeshCreate : MonoBehaviour
         baseGrid bg = spawnGrid.GetComponent<baseGrid>();
 
         // With gridWidght 3.5, index 2 from start x -15.75 lands at -8.75.
-        float x = startPos.x + (bg.gridWidght * row);
-        float y = startPos.y + (bg.girdHeight * column);
+        float x = startPos.x + (bg.gridWidght * column);
+        float y = startPos.y + (bg.girdHeight * row);
         spawnGrid.transform.position = new Vector3(x, y, startPos.z);
 
-        m_grids[row, column] = bg;
+        m_grids[column, row] = bg;
         gridEvent?.Invoke(bg);
     }
 
@@ -150,10 +147,10 @@ public class gridMeshCreate : MonoBehaviour
     {
         g.GetComponent<baseGrid>().isValidGrid = isValid;
 
-        GameObject speg = Instantiate(g, parentTran);
-        baseGrid bg = speg.GetComponent<baseGrid>();
+        GameObject spawnGrid = Instantiate(g, parentTran);
+        baseGrid bg = spawnGrid.GetComponent<baseGrid>();
 
-        speg.transform.position = place;
+        spawnGrid.transform.position = place;
         return bg;
     }
 

@@ -27,8 +27,8 @@ public class iconHolder : MonoBehaviour
     public void generateIcon(Sprite s)
     {
         if (icon != null) Destroy(icon);
-        GameObject rsc = Resources.Load("UIResources/icon") as GameObject;
-        icon = Instantiate(rsc, transform.position, Quaternion.identity);
+        GameObject iconPrefab = Resources.Load("UIResources/icon") as GameObject;
+        icon = Instantiate(iconPrefab, transform.position, Quaternion.identity);
         // With worldPositionStays false the icon keeps its prefab local offset under this holder
         // rather than its spawn position.
         icon.transform.SetParent(gameObject.transform, false);

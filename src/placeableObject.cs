@@ -100,7 +100,7 @@ public class placeableObject : MonoBehaviour
     public virtual void selectOrUnselect()
     {
         // Read the state first, because the clearing loops below may unselect this piece too.
-        bool backup = selected;
+        bool wasSelected = selected;
         foreach(runic r in playermanager.ownedRunics){
             if(r.selected){
                 r.unselect();
@@ -110,7 +110,7 @@ public class placeableObject : MonoBehaviour
         {
             if(g.placedObject != null)g.placedObject.unselect();
         }
-        if(!backup)select();
+        if(!wasSelected)select();
         else unselect();
     }
 

@@ -1687,13 +1687,13 @@ public class playerManager : MonoBehaviour
             return false;
         }
     }
-    public void gainSpoil(int num)
+    public void gainSpoil(int amount)
     {
-        setSpoil(numSpoils + num);
+        setSpoil(numSpoils + amount);
     }
-    public void setSpoil(int num)
+    public void setSpoil(int amount)
     {
-        numSpoils = num;
+        numSpoils = amount;
         ui.updateSpoilsInfo(this);
     }
     public void receiveSpoilContent(spoilData spoil)

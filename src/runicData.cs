@@ -41,7 +41,7 @@ public class runicData : ScriptableObject, visible, System.IComparable<runicData
     /// Stats order is attack, armor, health, range, attack speed, max mana, tier; an array of six
     /// or fewer is rejected after only the ID and icon are set.
     /// </summary>
-    public void setRunicByInfo(string runicID, float[] runicStats, string[] c, string[] r, string skillName){
+    public void setRunicByInfo(string runicID, float[] runicStats, string[] classes, string[] races, string skillName){
         Icon = Resources.Load("UIResources/icon") as GameObject;
         this.runicID = runicID;
         if(runicStats.Length <= 6){
@@ -58,8 +58,8 @@ public class runicData : ScriptableObject, visible, System.IComparable<runicData
         // Tier must be 1 or more, because callers index tier-based arrays with tier minus one.
         tier = (int) runicStats[6];
         image = Resources.Load("runicResources/" + runicID, typeof(Sprite)) as Sprite;
-        runicClass = c;
-        runicRace = r;
+        runicClass = classes;
+        runicRace = races;
         this.skillName = skillName;
     }
     /// <summary>

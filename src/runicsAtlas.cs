@@ -233,12 +233,12 @@ public class runicsAtlas : MonoBehaviour
     /// Each row needs at least seven cells: cell 1 is experience to next, cells 2 to 6 are five
     /// tier chances; cell 0 is ignored.
     /// </summary>
-    public void initializeLevelData(List<List<string>> s){
-        for(int i = 0; i < s.Count; i++){
-            float xpToNext = float.Parse(s[i][1]);
+    public void initializeLevelData(List<List<string>> rows){
+        for(int i = 0; i < rows.Count; i++){
+            float xpToNext = float.Parse(rows[i][1]);
             float[] chance = new float[5];
             for(int j = 2; j < 7; j++){
-                chance[j - 2] = float.Parse(s[i][j]);
+                chance[j - 2] = float.Parse(rows[i][j]);
             }
             allLevelDatas.Add(new levelData(chance, xpToNext));
         }
@@ -256,9 +256,9 @@ public class runicsAtlas : MonoBehaviour
     }
     public void loadUIText(){
         // Both arrays come from the same JSON text, parsed twice.
-        string ss = utils.ReadJsonData("UItextCNS.json");
-        UITextAtlas = JsonUtility.FromJson<uiStrings>(ss).uiString;
-        narrativeTextAtlas = JsonUtility.FromJson<uiStrings>(ss).narrativeString;
+        string json = utils.ReadJsonData("UItextCNS.json");
+        UITextAtlas = JsonUtility.FromJson<uiStrings>(json).uiString;
+        narrativeTextAtlas = JsonUtility.FromJson<uiStrings>(json).narrativeString;
     }
     /// <summary>
     /// Any repeated key inside one category throws and stops loading of the later categories.
@@ -326,8 +326,8 @@ public class runicsAtlas : MonoBehaviour
     /// <summary>
     /// Returns null for a kind no unit has.
     /// </summary>
-    public static List<runicData> getAllRunicsOfAKind(string str){
-        return ((List<runicData>)runicLibraryByKind[str]);
+    public static List<runicData> getAllRunicsOfAKind(string kind){
+        return ((List<runicData>)runicLibraryByKind[kind]);
     }
 
     public void loadBonusPool(){

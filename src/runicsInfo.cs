@@ -57,11 +57,11 @@ public class runicsInfo : MonoBehaviour
         }
 
         foreach(abstractKind k in getRunicClass(r)){
-            generateSkillIcon(count, k);
+            generateKindIcon(count, k);
             count++;
         }
         foreach(abstractKind k in getRunicRace(r)){
-            generateSkillIcon(count, k);
+            generateKindIcon(count, k);
             count++;
         }
 
@@ -84,7 +84,7 @@ public class runicsInfo : MonoBehaviour
     /// Only three kind icons show; later kinds are dropped, and fewer than three holders would
     /// throw.
     /// </summary>
-    public void generateSkillIcon(int count, abstractKind kind){
+    public void generateKindIcon(int count, abstractKind kind){
         if(count > 2){
             return;
         }
