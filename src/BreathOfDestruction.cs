@@ -29,6 +29,6 @@ public class BreathOfDestruction : skill
     }
     public override bulletEffect getBulletEffect()
     {
-        return new bulletEffect(new Color(1,0.41568628f,0),8);
+        return new bulletEffect(new Color(1,106 / 255f,0),8);
     }
 }

@@ -42,9 +42,7 @@ public class RageFire : skill
         // Set before base.editModifier so the base pass adds the burn powers to a modifier that
         // already carries this value.
         modifier.explodeOnBurntTarget = 1.5f;
-        modifier = base.editModifier(modifier);
-
-        return modifier;
+        return base.editModifier(modifier);
     }
 
     public override bulletEffect getBulletEffect()

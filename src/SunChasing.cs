@@ -18,7 +18,7 @@ public class SunChasing : skill
 
     public override bulletEffect getBulletEffect()
     {
-        return new bulletEffect(new Color(1f, 0.41568628f, 0f), 8f);
+        return new bulletEffect(new Color(1f, 106 / 255f, 0f), 8f);
     }
 
     public override attackmodifier editModifier(attackmodifier modifier)

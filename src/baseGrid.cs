@@ -142,8 +142,7 @@ public class baseGrid : MonoBehaviour
     }
 
     public float distanceFrom(Vector3 point) {
-        var vec = transform.position - point;
-        return vec.magnitude;
+        return (transform.position - point).magnitude;
     }
 
     /// <summary>

@@ -500,7 +500,7 @@ public class damageHitBox : bullet
         {
             Color cl = bulleteffect.trailColor;
             // The area is shown as a faint tint of the trail colour.
-            cl.a = 0.1764706f;
+            cl.a = 45 / 255f;
             GetComponentInChildren<SpriteRenderer>().color = cl;
         }
     }
@@ -850,9 +850,8 @@ public class targetlessBullet : abstractBullet
             Vector3 v_towardsPath = v_centri.normalized * (d * this.speed * 0.6f);
 
             // when actual radius is intended, move around, and radius increases as the v_towardsPath converges to zero
-            float k = speed;
             // The orbit speed grows with the radius, so wider orbits move faster along their path.
-            Vector3 v_tangent = Vector3.Cross(v_centri.normalized, Vector3.forward).normalized * (k * intendedRadius) * 0.8f + v_towardsPath;
+            Vector3 v_tangent = Vector3.Cross(v_centri.normalized, Vector3.forward).normalized * (speed * intendedRadius) * 0.8f + v_towardsPath;
             this.transform.position += v_tangent * Time.deltaTime;
 
             distMoved += v_tangent.magnitude * Time.deltaTime;

@@ -80,7 +80,7 @@ IPointerExitHandler, IPointerClickHandler
     public override void setItem(carddata data)
     {
         this.carddata = data;
-        if (data as runicCarddata != null){
+        if (data is runicCarddata){
             runicItemInfo = ((runicCarddata)data).runicdata;
             stars = ((runicCarddata)data).stars;
             type = cardType.runicCard;

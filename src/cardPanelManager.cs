@@ -40,7 +40,7 @@ public class cardPanelManager : MonoBehaviour
         t.GetComponent<cardManager>().hoverScale = hoverScale;
         // Only runic cards get a drag command; it is fire-and-forget, kept alive by the listeners
         // it attaches.
-        if (cd as runicCarddata != null){
+        if (cd is runicCarddata){
             new DragCardCommand(t, runic, cardHolder, 0, ()=>{
             }, true, false);
         }

@@ -60,7 +60,7 @@ public class cardQueryManager : MonoBehaviour
                 if (owns.Contains(i))
                 {
 
-                    owned.generateCard((Bonus)player.atlas.cardPackBonusPool[i], 1.1f, false);
+                    owned.generateCard(player.atlas.cardPackBonusPool[i], 1.1f, false);
                     // Rows are rounded up: 6 cards give (6-1)/5+1 = 2 rows. n1 and n2 stay at 1
                     // when a list is empty.
                     n1 = (owned.getItemCount() - 1) / 5 + 1;
@@ -68,7 +68,7 @@ public class cardQueryManager : MonoBehaviour
                 }
                 else
                 {
-                    unowned.generateCard((Bonus)player.atlas.cardPackBonusPool[i], 1.1f, false);
+                    unowned.generateCard(player.atlas.cardPackBonusPool[i], 1.1f, false);
                     n2 = (unowned.getItemCount() - 1) / 5 + 1;
                 }
             }

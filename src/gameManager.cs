@@ -261,8 +261,7 @@ public class gameManager : MonoBehaviour
             }
         }else{
             for(int i = 0; i < Mathf.Min(shopGrids.Length, specify.Count); i++){
-                shopGrid temp = (shopGrid)shopGrids[i,0];
-                temp.refreshSlot(specify[i]);
+                ((shopGrid)shopGrids[i,0]).refreshSlot(specify[i]);
             }
         }
     }
@@ -752,8 +751,7 @@ public class gameManager : MonoBehaviour
 
 
     public float getRewardMultiplier(float ret, bool isCash = false){
-        ret = playermanager.getRewardMultiplier(ret,isCash) * calcRewardByDifficulty( isCash);
-        return ret;
+        return playermanager.getRewardMultiplier(ret,isCash) * calcRewardByDifficulty( isCash);
     }
 
     public float calcRewardByDifficulty(bool isCash = false){

@@ -285,10 +285,9 @@ public class placeableObject : MonoBehaviour
 
     public void ForceDragged()
     {
-        float z = draggingAltitude;
         print("force dragged");
         Vector3 mouseVector = utils.mouse2World(theCamera,Input.mousePosition);
-        mouseVector.z = z;
+        mouseVector.z = draggingAltitude;
         gameObject.transform.position = mouseVector;
         mousePos = Input.mousePosition;
         oriScreenPos = theCamera.WorldToScreenPoint(gameObject.transform.position);

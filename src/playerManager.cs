@@ -211,10 +211,8 @@ public class playerManager : MonoBehaviour
         masterDeck = new cardgroup();
         for (int i = 0; i < 4; i++)
         {
-            carddata newOne = new runicCarddata(theAtlas.library[0], 1, 4);
-            masterDeck.Add(newOne);
-            carddata newOne2 = new runicCarddata(theAtlas.library[1], 1, 4);
-            masterDeck.Add(newOne2);
+            masterDeck.Add(new runicCarddata(theAtlas.library[0], 1, 4));
+            masterDeck.Add(new runicCarddata(theAtlas.library[1], 1, 4));
         }
         drawPile = utils.DeepCopy(masterDeck);
         
@@ -702,8 +700,7 @@ public class playerManager : MonoBehaviour
 
     public float calculateStartingCash(float basestartingCash)
     {
-        basestartingCash = ownedTechTree.calculateStartingCash(basestartingCash);
-        return basestartingCash;
+        return ownedTechTree.calculateStartingCash(basestartingCash);
     }
     public float calculateStartingCash()
     {
@@ -1396,8 +1393,7 @@ public class playerManager : MonoBehaviour
         for (int i = 0; i < repeat; i++)
         {
             int index = UnityEngine.Random.Range(0, count);
-            equipmentData rd = theAtlas.allEquipmentsLibrary[index];
-            knapsackpanel.getItem(rd);
+            knapsackpanel.getItem(theAtlas.allEquipmentsLibrary[index]);
         }
     }
     /// <summary>
@@ -1736,8 +1732,7 @@ public class playerManager : MonoBehaviour
     {
         // Damage reduction from runes is capped at 80%, so units always take at least a fifth of
         // the damage.
-        damage *= (1f - (Mathf.Min(ownedRunePage.allRuneBuff.buffs[8], 80f) / 100));
-        return damage;
+        return damage * (1f - (Mathf.Min(ownedRunePage.allRuneBuff.buffs[8], 80f) / 100));
     }
     /// <summary>
     /// Slots 1..3+extraSlotsUnlocked are open; a rune equipped in a slot beyond that is unequipped

@@ -1,7 +1,6 @@
 using UnityEngine;
 using TMPro;
 using UnityEngine.UI;
-using runicAtlas = runicsAtlas;
 /// <summary>
 /// Shows a rune either placed on the board or held as data, with upgrade, put-back and shatter
 /// actions.
@@ -38,7 +37,7 @@ public class runeDisplayManager : displayManager
         
         runeSprite.sprite = r.runedata.getRuneSprite();
         runeSprite.color = r.runedata.getRuneColor();
-        title.text = ((description)runicAtlas.spoilsTextAtlas[r.runedata.runeSpoilID]).name;
+        title.text = ((description)runicsAtlas.spoilsTextAtlas[r.runedata.runeSpoilID]).name;
         statsDisplay.text = r.runedata.parseRuneDescription();
         
         // Only a placed rune can be put back; the data-only overload disables this button.
@@ -65,7 +64,7 @@ public class runeDisplayManager : displayManager
         
         runeSprite.sprite = r.getRuneSprite();
         runeSprite.color = r.getRuneColor();
-        title.text = ((description)runicAtlas.spoilsTextAtlas[r.runeSpoilID]).name;
+        title.text = ((description)runicsAtlas.spoilsTextAtlas[r.runeSpoilID]).name;
         
         statsDisplay.text = r.parseRuneDescription();
         

@@ -98,14 +98,12 @@ public class runicsAtlas : MonoBehaviour
         loadUIText();
         loadRecipes();
         List<List<string>> xmlData = utils.loadData("runics.xlsx");
-        List<List<string>> leveldata = utils.loadData("levels.xlsx");
-        initializeLevelData(leveldata);
-        int i = 0;
+        initializeLevelData(utils.loadData("levels.xlsx"));
         string runicID = "";
         List<string> races = new List<string>();
         List<string> classes = new List<string>();
         string skillName = "";
-        for(; i < xmlData.Count; i++){
+        for(int i = 0; i < xmlData.Count; i++){
             // A block starts with a row whose first cell is "RunicID": cell 1 holds the ID, cell 3
             // the tier, and later cells pair a label with its value.
             if(xmlData[i].Count > 1 && xmlData[i][0] == "RunicID"){
@@ -176,8 +174,7 @@ public class runicsAtlas : MonoBehaviour
         foreach(string key in equipmentsTextAtlas.Keys){
             print(key);
             description d = (description) equipmentsTextAtlas[key];
-            equipmentData newEquipment = new equipmentData(key, d.key, false, 1, -1);
-            allEquipmentsLibrary.Add(newEquipment);
+            allEquipmentsLibrary.Add(new equipmentData(key, d.key, false, 1, -1));
         }
         
         loadPowerPool();

@@ -27,8 +27,7 @@ public class runner : MonoBehaviour
         d1.name = "Crescent";
         d2.name = "Vanguard";
 
-        description[] ds = {d1, d2};
-        d.runic_descriptions = ds;
+        d.runic_descriptions = new description[] {d1, d2};
         
 		string jsonStr = JsonUtility.ToJson (d);
 		using(StreamWriter sw = new StreamWriter (Application.streamingAssetsPath + "/textCNS.json")) {

@@ -67,8 +67,7 @@ public class shopGrid : baseGrid
             int range = theAtlas.runicLibraryByTier[tier - 1].Count;
             int selected = Random.Range(0, range);
 
-            runicData rd = theAtlas.runicLibraryByTier[tier - 1][selected];
-            setItem(rd);
+            setItem(theAtlas.runicLibraryByTier[tier - 1][selected]);
         } else {
             setItem(r);
         }

@@ -57,10 +57,8 @@ public class shopSlot : MonoBehaviour
     /// </summary>
     public void refreshSlot()
     {
-        int maxitem = theAtlas.library.Count;
-        int gen_id = Random.Range(0, maxitem);
-        runicData selected = theAtlas.library[gen_id];
-        setItem(selected);
+        int index = Random.Range(0, theAtlas.library.Count);
+        setItem(theAtlas.library[index]);
     }
     /// <summary>
     /// Both checks must pass before anything changes: the runic is granted first, then the cash is

@@ -287,8 +287,7 @@ public class skill : MonoBehaviour, visible
 
     public virtual void applyGridEffects(int magnitude)
     {
-        int i;
-        for (i = 0; i < gridEffects.GetLength(0); i++)
+        for (int i = 0; i < gridEffects.GetLength(0); i++)
         {
             int[] currentEffect = { gridEffects[i, 0], gridEffects[i, 1] };
             int[] currentGridPositions = { Owner.placedgrid.x, Owner.placedgrid.y };
